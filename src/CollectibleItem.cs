@@ -15,10 +15,10 @@ namespace AvatarHexStackIt
     {
         public Vector3 ItemPosition;
         /// <summary>
-        /// Compared against FlatColour values when drawing; any value that matches none of them
+        /// Compared against COLOUR values when drawing; any value that matches none of them
         /// draws white.
         /// </summary>
-        public int ItemColour = (int)FlatColour.Yellow; // default to yellow
+        public int ItemColour = (int)COLOUR.YELLOW; // default to yellow
         public Vector3 Velocity;
         public float ItemAlpha = 1.0f;
         public float ItemScale = 1.0f;
@@ -101,23 +101,23 @@ namespace AvatarHexStackIt
                         {
                             // Ambient is set the same as diffuse for flat shading, except Grey,
                             // which uses a slightly darker ambient.
-                            case (int)FlatColour.Yellow:
+                            case (int)COLOUR.YELLOW:
                                 be.DiffuseColor = new Vector3(1.0f, 1.0f, 0.0f);
                                 be.AmbientLightColor = new Vector3(1.0f, 1.0f, 0.0f);
                                 break;
-                            case (int)FlatColour.Red:
+                            case (int)COLOUR.RED:
                                 be.DiffuseColor = new Vector3(1.0f, 0.0f, 0.0f);
                                 be.AmbientLightColor = new Vector3(1.0f, 0.0f, 0.0f);
                                 break;
-                            case (int)FlatColour.Grey:
+                            case (int)COLOUR.GREY:
                                 be.DiffuseColor = new Vector3(0.3f, 0.3f, 0.3f);
                                 be.AmbientLightColor = new Vector3(0.25f, 0.25f, 0.25f);
                                 break;
-                            case (int)FlatColour.Green:
+                            case (int)COLOUR.GREEN:
                                 be.DiffuseColor = new Vector3(0.0f, 1.0f, 0.0f);
                                 be.AmbientLightColor = new Vector3(0.0f, 1.0f, 0.0f);
                                 break;
-                            case (int)FlatColour.Blue:
+                            case (int)COLOUR.BLUE:
                                 be.DiffuseColor = new Vector3(0.0f, 0.0f, 1.0f);
                                 be.AmbientLightColor = new Vector3(0.0f, 0.0f, 1.0f);
                                 break;

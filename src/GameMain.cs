@@ -156,6 +156,7 @@ namespace AvatarHexStackIt
             Content.RootDirectory = "Content";
             Components.Add(new GamerServicesComponent(this));
             graphics.PreferMultiSampling = true;
+            graphics.PreparingDeviceSettings += (sender, e) => e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = 4;
 
             SignedInGamer.SignedIn += SignedInGamer_SignedIn;
             SignedInGamer.SignedOut += SignedInGamer_SignedOut;
@@ -2449,7 +2450,6 @@ namespace AvatarHexStackIt
             saveSystem.SetHighScores(Scores);
 
             LoadingMsg = "Enabling music analysis";
-            MediaPlayer.IsVisualizationEnabled = true;
             LoadingMsg = "Finished";
             initialising = false;
         }
@@ -2511,7 +2511,6 @@ namespace AvatarHexStackIt
             saveSystem.SetHighScores(Scores);
 
             LoadingMsg = "Enabling music analysis";
-            MediaPlayer.IsVisualizationEnabled = true;
             LoadingMsg = "Finished";
             initialising = false;
         }

@@ -9,7 +9,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Avatar;
 
 namespace AvatarHexStackIt
 {
@@ -117,7 +116,7 @@ namespace AvatarHexStackIt
             if (padState.Buttons.A == ButtonState.Released && prevPadState.Buttons.A == ButtonState.Pressed)
             {
                 if (!Levels[selectedLevel].Locked)
-                    return (int)GameState.StartRound;
+                    return (int)STATE.GAME;
 
                 RequestUnlock();
             }
@@ -127,7 +126,7 @@ namespace AvatarHexStackIt
             }
             if (padState.Buttons.B == ButtonState.Released && prevPadState.Buttons.B == ButtonState.Pressed)
             {
-                return (int)GameState.inMain;
+                return (int)STATE.MENU;
             }
 
             // Runs before prevPadState is overwritten, because FilterCheck compares against the
@@ -135,7 +134,7 @@ namespace AvatarHexStackIt
             FilterCheck(padState);
             prevPadState = padState;
             base.Update(gameTime);
-            return (int)GameState.inLevelSelect;
+            return (int)STATE.LEVELSELECT;
         }
 
         /// <summary>

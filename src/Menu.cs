@@ -58,7 +58,7 @@ namespace AvatarHexStackIt
             //Avatar things
             PlayerAvatar = new Avatar(Game);
             PlayerAvatar.Initialize();
-            PlayerAvatar.CurrentAnimationType = AvatarAnimationPreset.Stand;
+            PlayerAvatar.CurrentAnimationType = (int)AvatarAnimationPreset.Stand;
             PlayerAvatar.Rotation = MathHelper.ToRadians(270);
             PlayerAvatar.TranslatePosition = new Vector3(-1f,0,3f);
 
@@ -312,26 +312,26 @@ namespace AvatarHexStackIt
             switch (SelectedItem)
             {
                 case 0:
-                    PlayerAvatar.CurrentAnimationType = AvatarAnimationPreset.Stand;
+                    PlayerAvatar.CurrentAnimationType = (int)AvatarAnimationPreset.Stand;
                     break;
                 case 1:
-                    PlayerAvatar.CurrentAnimationType = AvatarAnimationPreset.TakePicture;
+                    PlayerAvatar.CurrentAnimationType = (int)AvatarAnimationPreset.TakePicture;
                     break;
                 case 2:
-                    PlayerAvatar.CurrentAnimationType = AvatarAnimationPreset.Think;
+                    PlayerAvatar.CurrentAnimationType = (int)AvatarAnimationPreset.Think;
                     break;
                 case 3:
-                    PlayerAvatar.CurrentAnimationType = AvatarAnimationPreset.LookAround;
+                    PlayerAvatar.CurrentAnimationType = (int)AvatarAnimationPreset.LookAround;
                     break;
                 case 4:
-                    PlayerAvatar.CurrentAnimationType = AvatarAnimationPreset.Posing;
+                    PlayerAvatar.CurrentAnimationType = (int)AvatarAnimationPreset.Posing;
                     break;
                 case 5:
-                    PlayerAvatar.CurrentAnimationType = AvatarAnimationPreset.SitTalkBlowKiss;
+                    PlayerAvatar.CurrentAnimationType = (int)AvatarAnimationPreset.SitTalkBlowKiss;
                     break;
                 // Indexes outside 0..5 fall back to Idle.
                 default:
-                    PlayerAvatar.CurrentAnimationType = AvatarAnimationPreset.Idle;
+                    PlayerAvatar.CurrentAnimationType = (int)AvatarAnimationPreset.Idle;
                     break;
             }
         }

@@ -12,7 +12,7 @@ namespace AvatarHexStackIt
     /// player-chosen storage device. Saving is set while any load or save runs, and Load refuses to
     /// start while it is true.
     /// </summary>
-    class SaveSystem : Game
+    class SaveSystem
     {
         StorageDevice storageDevice;
 

@@ -9,7 +9,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Avatar;
 
 
 namespace AvatarHexStackIt
@@ -82,11 +81,11 @@ namespace AvatarHexStackIt
             GamePadState padState = GamePad.GetState(MainPlayerIndex);
             if (padState.Buttons.A == ButtonState.Released && prevMainState.Buttons.A == ButtonState.Pressed)
             {
-                return (int)GameState.inMain;
+                return (int)STATE.MENU;
             }
             if (padState.Buttons.B == ButtonState.Released && prevMainState.Buttons.B == ButtonState.Pressed)
             {
-                return (int)GameState.inMain;
+                return (int)STATE.MENU;
             }
 
             prevMainState = padState;
@@ -105,7 +104,7 @@ namespace AvatarHexStackIt
             {
                 prevNextPlayerState = nextPlayerState;
                 prevMainState = padState;
-                return (int)GameState.StartRound;
+                return (int)STATE.GAME;
             }
 
             score = PrevGamer.Gamertag + " :   " + LatestScore.ToString();
@@ -123,7 +122,7 @@ namespace AvatarHexStackIt
                 {
                     prevNextPlayerState = nextPlayerState;
                     prevMainState = padState;
-                    return (int)GameState.StartRound;
+                    return (int)STATE.GAME;
                 }
                 // At the last round. 
                 //   next person up needs to be the first person again
