@@ -991,9 +991,9 @@ namespace AvatarHexStackIt
                     temp2b = 0.2f;
                 currentLevel.Stages[currentStage].SpawnRate = temp2b;
                 currentLevel.Stages[currentStage].RedCount = totalRed;
-                currentLevel.Stages[currentStage].GreenCount = totalYellow;
-                currentLevel.Stages[currentStage].BlueCount = totalGreen;
-                currentLevel.Stages[currentStage].YellowCount = totalBlue;
+                currentLevel.Stages[currentStage].GreenCount = totalGreen;
+                currentLevel.Stages[currentStage].BlueCount = totalBlue;
+                currentLevel.Stages[currentStage].YellowCount = totalYellow;
                 currentLevel.Stages[currentStage].GreyCount = totalGreyItems;
             }
         }

@@ -1647,6 +1647,7 @@ namespace AvatarHexStackIt
                         }
                     }
                     Tournaments[CurrentTournamentIndex].CurrentRound = 0;
+                    Tournaments[CurrentTournamentIndex].CurrentPlayer = 0;
                     Tournaments[CurrentTournamentIndex].GetCurrentRound();
                     if (GameState == 8)
                     {

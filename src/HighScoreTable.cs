@@ -56,6 +56,7 @@ namespace AvatarHexStackIt
             {
                 HighscoresM [Highscores[j].LevelNumber] = Highscores[j];
             }
+            Highscores = HighscoresM;
 
 
         }
@@ -86,7 +87,7 @@ namespace AvatarHexStackIt
             while (index >= Highscores.Count)
             {
                 HighScoreItem item = new HighScoreItem();
-                item.LevelNumber = Highscores.Count - 1;
+                item.LevelNumber = Highscores.Count;
                 item.PlayerName = "Unknown";
                 item.PlayerScore = -1;
                 Highscores.Add(item);
