@@ -88,7 +88,7 @@ namespace AvatarHexStackIt.Tests
         {
             WaitFor(() => State == 1);
             Press(Keys.Enter);
-            WaitFor(() => State != 1 && State != 0 && !Get<SaveSystem>("saveSystem").Saving);
+            WaitFor(() => State != 1 && State != 0 && !Get<bool>("initialising") && !Get<SaveSystem>("saveSystem").Saving);
         }
 
         public void Dispose()
