@@ -70,7 +70,8 @@ namespace AvatarHexStackIt
 
         /// <summary>
         /// Must be called before Update or Draw, since those read MySongs and MyIndex. With an
-        /// empty collection CurrentSongID is set to -1 and MySongs keeps its previous value.
+        /// empty collection CurrentSongID is set to -1 and MySongs keeps its previous value; songs
+        /// found later start again from the first.
         /// </summary>
         public void SetupMenu(PlayerIndex index, SongCollection songs)
         {
@@ -88,6 +89,7 @@ namespace AvatarHexStackIt
             else
             {
                 MySongs = songs;
+                if (CurrentSongID < 0) CurrentSongID = 0;
             }
         }
 

@@ -72,9 +72,10 @@ namespace AvatarHexStackIt.Tests
         }
 
         [Fact]
-        public void CustomWithNoSongsStaysOnTheMainMenu()
+        public void CustomWithNoSongsStaysOnTheMainMenuUntilSongsAreAdded()
         {
-            using var driver = new GameDriver(MusicHome.Create());
+            string home = MusicHome.Create();
+            using var driver = new GameDriver(home);
             driver.StartAsPlayerOne();
             driver.Press(Keys.B);
 
@@ -82,6 +83,14 @@ namespace AvatarHexStackIt.Tests
             driver.Press(Keys.A);
             driver.Frames(10);
             Assert.Equal(2, driver.State);
+
+            // The main menu looks at the music folder again on each Custom with no songs.
+            File.Move(Path.Combine(MusicHome.Create(("new.ogg", 5, true)), "Music", "new.ogg"), Path.Combine(home, "Music", "new.ogg"));
+            driver.Press(Keys.A);
+            driver.Press(Keys.A);
+            Assert.Equal(10, driver.State);
+            driver.Press(Keys.A);
+            Assert.Equal("new", MediaPlayer.Queue.ActiveSong.Name);
         }
     }
 }
