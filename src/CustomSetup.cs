@@ -446,7 +446,7 @@ namespace AvatarHexStackIt
                     TempoMultiplier);
             }
             //Make the last stage sticky!
-            MyLevel.AddStage(new TimeSpan(0, 0, counter), 0.5F + counter * ChangeToAdd + Addition,
+            MyLevel.AddStage(new TimeSpan(0, 0, counter * seg_size), 0.5F + counter * ChangeToAdd + Addition,
                     0, 4, 0, 0, 1,
                     10.0f);
 

@@ -2074,7 +2074,7 @@ namespace AvatarHexStackIt
 
             // crunch work out which player is player 1
             int PlayerOneID = 0;
-            for (int i = 0; i < MyGamers.Count; i++) if ((int)MyGamers[i].PlayerIndex == i) PlayerOneID = i;
+            for (int i = 0; i < MyGamers.Count; i++) if (MyGamers[i].PlayerIndex == MyPlayerIndex) PlayerOneID = i;
 
 
             TournamentStageMenu.SetupMenu(MyGamers[GamerID], MyGamers[NextGamer], MyGamers[PlayerOneID], GamerScore, Tournaments[CurrentTournamentIndex], MyGamers.Count);
