@@ -41,7 +41,7 @@ namespace AvatarHexStackIt.Tests
                     Assert.Equal(8, driver.State);
                     Assert.Equal(player, Run.Runner(driver).MyIndex);
                     Assert.Same(cup.Rounds[round], Run.CurrentLevel(driver));
-                    Run.EndIn(driver, 0.5); // a round lasts half a second from here
+                    Run.EndIn(driver, 1); // a round lasts a second from here
                     Run.ClearTrack(driver);
                     Run.Collect(driver, 2);
                     if (player == PlayerIndex.Two) Run.Collect(driver, 2); // 13 a round against 5
