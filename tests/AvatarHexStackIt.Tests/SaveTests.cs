@@ -9,7 +9,7 @@ namespace AvatarHexStackIt.Tests
     [Collection("Game")]
     public class SaveTests
     {
-        static string SaveFile(string home) => Path.Combine(home, ".local/share/AvatarHexStackIt/AvatarHexStackItGameData/AvatarHexStackItSaveFile");
+        internal static string SaveFile(string home) => Path.Combine(home, ".local/share/AvatarHexStackIt/AvatarHexStackItGameData/AvatarHexStackItSaveFile");
 
         [Fact]
         public void AFinishedLevelsScoreCashAndRunCountAreLoadedByTheNextStart()

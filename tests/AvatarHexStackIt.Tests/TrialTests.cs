@@ -74,7 +74,7 @@ namespace AvatarHexStackIt.Tests
                 Assert.Equal(750, driver.Get<int>("userMoney"));
                 Assert.Equal(750, driver.Get<LevelSelect>("LevelMenu").UserCash);
 
-                string file = Path.Combine(driver.Home, ".local/share/AvatarHexStackIt/AvatarHexStackItGameData/AvatarHexStackItSaveFile");
+                string file = SaveTests.SaveFile(driver.Home);
                 using var stream = File.OpenRead(file);
                 var saved = (SaveData)new XmlSerializer(typeof(SaveData)).Deserialize(stream);
                 Assert.Equal(new List<int> { 7 }, saved.LevelsUnlocked);
