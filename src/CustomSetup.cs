@@ -70,8 +70,8 @@ namespace AvatarHexStackIt
 
         /// <summary>
         /// Must be called before Update or Draw, since those read MySongs and MyIndex. With an
-        /// empty collection CurrentSongID is set to -1 and MySongs keeps its previous value; songs
-        /// found later start again from the first.
+        /// empty collection CurrentSongID is set to -1 and MySongs is emptied too; songs found
+        /// later start again from the first.
         /// </summary>
         public void SetupMenu(PlayerIndex index, SongCollection songs)
         {
@@ -85,6 +85,7 @@ namespace AvatarHexStackIt
             {
                 //Not ready to run
                 CurrentSongID = -1;
+                MySongs = songs;
             }
             else
             {

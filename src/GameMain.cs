@@ -1507,6 +1507,10 @@ namespace AvatarHexStackIt
                     {
                         try
                         {
+                            // Loading from here on, so the main loop leaves the menus alone while
+                            // the thread rebuilds them.
+                            initialising = true;
+                            GameState = 0;
                             initialiseThread = new Thread(() => { ReinitialiseGame(); });
                             initialiseThread.Start();
                         }
@@ -1823,6 +1827,8 @@ namespace AvatarHexStackIt
                 saveSystem.gotStorage = false;
                 MyAvatar = new Avatar(this);
                 MyAvatar.Initialize();
+                initialising = true;
+                GameState = 0;
                 initialiseThread = new Thread(() => { ReinitialiseGame(); });
                 initialiseThread.Start();
             }
@@ -1838,7 +1844,7 @@ namespace AvatarHexStackIt
                 {
                     endOperation = MainGame.SetPlayerAvatar(MyAvatar);
                 }
-                catch { }
+                catch { System.Threading.Thread.Sleep(50); }
             }
         }
 
@@ -2260,22 +2266,24 @@ namespace AvatarHexStackIt
             int TempScore = MainGame.GetCurrentScore();
             int TackTheMoneyOn = TempScore;
 
-            TackTheMoneyOn += (int)msMain.Duration.TotalSeconds; // You have earned MONIES for the time the song takes
             switch (GameMode)
             {
                 case 1:
+                    TackTheMoneyOn += (int)CustomLevel.TotalTime.TotalSeconds; // You have earned MONIES for the time the song takes
                     TackTheMoneyOn += CustomLevel.Difficulty * 500;
                     TackTheMoneyOn /= 25;
                     break;
                 case 2:
                     CurrentHighScore = Scores.GetHighScoreValue(CurrentLevelIndex);
                     if (TempScore >= CurrentHighScore) TackTheMoneyOn += 2500; // If you get ANOTHER high score, you get extra
+                    TackTheMoneyOn += (int)Tournaments[CurrentTournamentIndex].GetCurrentRound().TotalTime.TotalSeconds;
                     TackTheMoneyOn += Tournaments[CurrentTournamentIndex].GetCurrentRound().Difficulty * 500;
                     TackTheMoneyOn /= 25;
                     break;
                 default:
                     CurrentHighScore = Scores.GetHighScoreValue(CurrentLevelIndex);
                     if (TempScore >= CurrentHighScore) TackTheMoneyOn += 2500; // If you get ANOTHER high score, you get extra
+                    TackTheMoneyOn += (int)GameLevels[CurrentLevelIndex].TotalTime.TotalSeconds;
                     TackTheMoneyOn += GameLevels[CurrentLevelIndex].Difficulty * 500;
                     TackTheMoneyOn /= 25;
                     break;
@@ -2295,7 +2303,7 @@ namespace AvatarHexStackIt
                 Random RandomSong = new Random();
                 MediaPlayer.Stop();
 
-                switch (RandomSong.Next(1, 10))
+                switch (RandomSong.Next(1, 11))
                 {
                     case 2:
                         msMain = msChill;
@@ -2409,6 +2417,7 @@ namespace AvatarHexStackIt
                     MySongs = mediaLibrary.Songs;
                     MySongs.OrderBy(sortSongs => sortSongs.Artist.Name);
                 }
+                mediaLibrary.Dispose();
             }
 
 
@@ -2486,6 +2495,7 @@ namespace AvatarHexStackIt
                     MySongs = mediaLibrary.Songs;
                     MySongs.OrderBy(sortSongs => sortSongs.Artist.Name);
                 }
+                mediaLibrary.Dispose();
             }
 
 

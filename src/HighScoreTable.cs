@@ -54,7 +54,7 @@ namespace AvatarHexStackIt
             }
             for (j = 0; j < Highscores.Count; j++)
             {
-                HighscoresM [Highscores[j].LevelNumber] = Highscores[j];
+                if (Highscores[j].LevelNumber < count) HighscoresM [Highscores[j].LevelNumber] = Highscores[j];
             }
             Highscores = HighscoresM;
 
@@ -163,8 +163,8 @@ namespace AvatarHexStackIt
         {
             List<HighScoreItem> currentScore = new List<HighScoreItem>();
             currentScore = Highscores;
-            currentScore.OrderBy(HighScoreItem => HighScoreItem.PlayerScore);
-            Highscores = currentScore;
+            // A sorted copy: the table keeps its order, as positions are level or player numbers.
+            currentScore = currentScore.OrderBy(HighScoreItem => HighScoreItem.PlayerScore).ToList();
             
             return currentScore;
         }

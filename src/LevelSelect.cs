@@ -91,8 +91,10 @@ namespace AvatarHexStackIt
             }
 
             selectedLevelID = Levels[selectedLevel].ID;
-            // Scans the whole list, so the last matching entry wins. If none matches, the values
-            // from the previously shown level stay.
+            // Scans the whole list, so the last matching entry wins. If none matches, the level
+            // shows no record.
+            CurrentHighScoreValue = 0;
+            CurrentHighScoreName = "None";
             for (int i = 0; i < HighScores.Count; i++)
             {
                 if (HighScores[i].LevelNumber == selectedLevelID)

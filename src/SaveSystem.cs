@@ -59,10 +59,21 @@ namespace AvatarHexStackIt
                         // open, or they will see a different, empty container.
                         storageDevice.BeginOpenContainer("AvatarHexStackItGameData", openResult =>
                         {
-                            using (StorageContainer file = storageDevice.EndOpenContainer(openResult))
+                            try
                             {
-                                // Attempt to load from this storage containter.
-                                LoadFromNewStorage(file);
+                                using (StorageContainer file = storageDevice.EndOpenContainer(openResult))
+                                {
+                                    // Attempt to load from this storage containter.
+                                    LoadFromNewStorage(file);
+                                }
+                            }
+                            catch
+                            {
+                                // A container that cannot be opened turns saving off, as a
+                                // cancelled selector does.
+                                Saving = false;
+                                gotStorage = false;
+                                Enabled = false;
                             }
                         }, null);
                     }
@@ -359,10 +370,17 @@ namespace AvatarHexStackIt
                     {
                         storageDevice.BeginOpenContainer("AvatarHexStackItGameData", openResult =>
                         {
-                            using (StorageContainer file = storageDevice.EndOpenContainer(openResult))
+                            try
                             {
-                                // Load this storage containter.
-                                LoadFile(file);
+                                using (StorageContainer file = storageDevice.EndOpenContainer(openResult))
+                                {
+                                    // Load this storage containter.
+                                    LoadFile(file);
+                                }
+                            }
+                            catch
+                            {
+                                gotStorage = false;
                             }
                         }, null);
 

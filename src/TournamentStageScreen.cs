@@ -100,7 +100,7 @@ namespace AvatarHexStackIt
 
             // Only the next player's pad starts the next round while rounds remain. Both previous
             // states are stored before returning so the same release is not seen again.
-            if (nextPlayerState.Buttons.A == ButtonState.Released && prevNextPlayerState.Buttons.A == ButtonState.Pressed)
+            if (NextRound < currentTournament.Rounds.Count && nextPlayerState.Buttons.A == ButtonState.Released && prevNextPlayerState.Buttons.A == ButtonState.Pressed)
             {
                 prevNextPlayerState = nextPlayerState;
                 prevMainState = padState;

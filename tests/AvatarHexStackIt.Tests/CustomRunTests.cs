@@ -91,6 +91,15 @@ namespace AvatarHexStackIt.Tests
             Assert.Equal(10, driver.State);
             driver.Press(Keys.A);
             Assert.Equal("new", MediaPlayer.Queue.ActiveSong.Name);
+
+            // An empty library handed to the setup screen shows no song.
+            File.Delete(Path.Combine(home, "Music", "new.ogg"));
+            var setup = driver.Get<CustomSetup>("CustomSetupMenu");
+            var library = typeof(CustomSetup).Assembly.GetType("Microsoft.Xna.Framework.Media.MediaLibrary"); // the game's own
+            GameDriver.Call(setup, "SetupMenu", PlayerIndex.One, library.GetProperty("Songs").GetValue(Activator.CreateInstance(library)));
+            GameDriver.Set(driver.Game, "GameState", 10);
+            driver.Frames(2);
+            Assert.Equal((10, -1), (driver.State, setup.CurrentSongID));
         }
     }
 }

@@ -33,6 +33,11 @@ namespace AvatarHexStackIt.Tests
             Assert.Equal(6, table.HighScoreCount());
             table.Import(Saved((1, 40, "Low")), false);
             Assert.Equal((40, "Low"), (table.GetHighScoreValue(1), table.GetHighScoreName(1)));
+
+            Assert.Equal(new[] { -1, -1, 0, 0, 30, 40 }, table.SortHighScores().Select(i => i.PlayerScore));
+            Assert.Equal((40, 30), (table.GetHighScoreValue(1), table.GetHighScoreValue(2))); // the table keeps its order
+            table.ReAlign(3); // levels 3 to 5 fall outside
+            Assert.Equal((3, 40, 30), (table.HighScoreCount(), table.GetHighScoreValue(1), table.GetHighScoreValue(2)));
         }
 
         [Fact]
@@ -163,7 +168,8 @@ namespace AvatarHexStackIt.Tests
             driver.StartAsPlayerOne();
             var game = driver.Game;
             Run.Runner(driver).Points = 1000;
-            int song = (int)driver.Get<Song>("msMain").Duration.TotalSeconds;
+            var levels = driver.Get<List<Level>>("GameLevels");
+            int SongTime(Level level) => (int)level.TotalTime.TotalSeconds; // the played song's time, not the menu song's
             driver.Get<HighScoreTable>("Scores").SetScore(5, 2000, "Best");
             int money = driver.Get<int>("userMoney");
             int Pay(int mode, int levelIndex)
@@ -176,16 +182,16 @@ namespace AvatarHexStackIt.Tests
                 return cash;
             }
 
-            Assert.Equal((1000 + song + 3 * 500) / 25, Pay(0, 5)); // below level 5's best (difficulty 3)
-            Assert.Equal((1000 + song + 2500 + 2 * 500) / 25, Pay(0, 4)); // a best on level 4
+            Assert.Equal((1000 + SongTime(levels[5]) + 3 * 500) / 25, Pay(0, 5)); // below level 5's best (difficulty 3)
+            Assert.Equal((1000 + SongTime(levels[4]) + 2500 + 2 * 500) / 25, Pay(0, 4)); // a best on level 4
 
             var custom = new Level();
             custom.Initialize(32, TimeSpan.FromMinutes(1), "Custom", 11, false, 4, Color.White, 2, 2, false, 0);
             GameDriver.Set(game, "CustomLevel", custom);
-            Assert.Equal((1000 + song + 4 * 500) / 25, Pay(1, 0)); // no best-score bonus in a custom run
+            Assert.Equal((1000 + 60 + 4 * 500) / 25, Pay(1, 0)); // no best-score bonus in a custom run
 
             driver.Get<List<Tournament>>("Tournaments")[0].CurrentRound = 1; // Sunday Cup round 2: level 7, difficulty 1
-            Assert.Equal((1000 + song + 2500 + 1 * 500) / 25, Pay(2, 7));
+            Assert.Equal((1000 + SongTime(levels[7]) + 2500 + 1 * 500) / 25, Pay(2, 7));
         }
 
         [Fact]

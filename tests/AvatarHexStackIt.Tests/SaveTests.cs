@@ -68,6 +68,34 @@ namespace AvatarHexStackIt.Tests
         }
 
         [Fact]
+        public void AContainerThatCannotBeOpenedEndsTheLoadAndTheGameGoesOnWithoutSaving()
+        {
+            using (var driver = new GameDriver())
+            {
+                driver.StartAsPlayerOne();
+                var saveSystem = driver.Get<SaveSystem>("saveSystem");
+                string container = Path.GetDirectoryName(SaveFile(driver.Home));
+                Directory.Delete(container, true);
+                File.WriteAllText(container, "not a folder");
+                Assert.True(saveSystem.Load());
+                driver.WaitFor(() => !saveSystem.Saving);
+                Assert.False(saveSystem.gotStorage); // the next Load asks for storage again
+            }
+
+            string home = Directory.CreateTempSubdirectory("hexstack").FullName;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetDirectoryName(SaveFile(home))));
+            File.WriteAllText(Path.GetDirectoryName(SaveFile(home)), "not a folder");
+            using (var driver = new GameDriver(home))
+            {
+                driver.StartAsPlayerOne();
+                Assert.Equal(2, driver.State);
+                Assert.False(driver.Get<SaveSystem>("saveSystem").Enabled);
+                driver.Press(Keys.A);
+                Assert.Equal(7, driver.State);
+            }
+        }
+
+        [Fact]
         public void UnlockLevelRefusesALevelAlreadyUnlocked()
         {
             var saveSystem = new SaveSystem();
