@@ -829,7 +829,10 @@ namespace AvatarHexStackIt
             gameHUD.ShowHudMessage("Start!", Color.Orange, 3.5, true);
 
             for (i = 0; i < GameGround.Count; i++)
+            {
                 GameGround[i].itemColour = currentLevel.GroundCol;
+                GameGround[i].Position.Z = i * 100;
+            }
 
             texBackground = bg;
             skybox.ApplyTexture(texBackground);

@@ -79,8 +79,7 @@ namespace AvatarHexStackIt
                         be.DiffuseColor = new Vector3(red, blue, green);
                         be.AmbientLightColor = new Vector3(red, blue, green);
 
-                        // Alpha is fixed here, so itemAlpha has no effect on this draw.
-                        be.Alpha = .03f;
+                        be.Alpha = itemAlpha;
 
                         be.CurrentTechnique.Passes[0].Apply();
 

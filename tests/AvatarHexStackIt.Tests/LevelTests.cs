@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -184,6 +185,28 @@ namespace AvatarHexStackIt.Tests
 
             Choose(1); // the choice stays on Level Select: one down is Menu
             Assert.Equal(2, driver.State);
+        }
+
+        [Fact]
+        public void TheGroundIsDrawnAtItsOwnAlpha()
+        {
+            using var driver = Run.InFirstLevel();
+            driver.Frames();
+            Assert.Equal(0.5f, GameDriver.Get<Microsoft.Xna.Framework.Graphics.BasicEffect>(Run.Loop(driver), "GroundEffect").Alpha);
+        }
+
+        [Fact]
+        public void ANewLevelPutsTheGroundBackUnderTheStart()
+        {
+            using var driver = Run.InFirstLevel();
+            var ground = GameDriver.Get<List<MyModelItem>>(Run.Loop(driver), "GameGround");
+            Run.Runner(driver).Position.Z = 5000;
+            driver.Frames(5);
+            driver.Press(Keys.Escape);
+            driver.Press(Keys.A);
+            driver.Press(Keys.A);
+            Assert.Equal(8, driver.State);
+            Assert.Equal(0, ground.Min(g => g.Position.Z));
         }
     }
 }

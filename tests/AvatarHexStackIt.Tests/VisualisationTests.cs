@@ -27,6 +27,8 @@ namespace AvatarHexStackIt.Tests
                 Assert.Equal(2, driver.State);
             }
 
+            // The setup's first scenery (2) spawns green and yellow shapes only.
+            foreach (var s in stages) Assert.Equal((0, true, 0, true), (s.RedCount, s.GreenCount > 0, s.BlueCount, s.YellowCount > 0));
             Stage loud = stages[0], silent = stages[1];
             Assert.NotEqual(silent.SpawnRate, loud.SpawnRate);
             Assert.NotEqual(silent.GreenCount, loud.GreenCount);
