@@ -56,7 +56,7 @@ namespace AvatarHexStackIt
         public void Update(VisualizationData data)
         {
             visData = data;
-            for (int sfx = 0; sfx < sndEffects.Count; sfx++)
+            for (int sfx = sndEffects.Count - 1; sfx >= 0; sfx--)
             {
                 if (sndEffects[sfx].State == SoundState.Stopped)
                     sndEffects.Remove(sndEffects[sfx]);

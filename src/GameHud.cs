@@ -156,7 +156,7 @@ namespace AvatarHexStackIt
 
             // Praise is only considered 1.2 s after the last combo update, and only when no
             // message is queued.
-            if ((timeComboMessage < (gameTime.TotalGameTime - TimeSpan.FromSeconds(1.2)) &&  HudMessages.Count == 0))
+            if ((showComboMessage && timeComboMessage < (gameTime.TotalGameTime - TimeSpan.FromSeconds(1.2)) &&  HudMessages.Count == 0))
             {
                 ac = actualCombo;
                 // Caps the odds. Praise fires with chance ac/50, so combo 20 gives 40%. After a

@@ -915,6 +915,7 @@ namespace AvatarHexStackIt
                 int totalGrey = 0;
                 int totalWhite = 0;
                 int totalGreyItems;
+                value = 0;
                 for (i = 0; i < visualizationData.Samples.Count; i++)
                 {
                     value += visualizationData.Samples[i];

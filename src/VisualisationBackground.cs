@@ -87,6 +87,7 @@ namespace AvatarHexStackIt
 
             volume = t / visualizationData.Frequencies.Count;
 
+            t = 0;
             for (i = 0; i < visualizationData.Samples.Count; i++)
             {
                 t = t + visualizationData.Samples[i];
