@@ -829,7 +829,10 @@ namespace AvatarHexStackIt
             gameHUD.ShowHudMessage("Start!", Color.Orange, 3.5, true);
 
             for (i = 0; i < GameGround.Count; i++)
+            {
                 GameGround[i].itemColour = currentLevel.GroundCol;
+                GameGround[i].Position.Z = i * 100;
+            }
 
             texBackground = bg;
             skybox.ApplyTexture(texBackground);
@@ -912,6 +915,7 @@ namespace AvatarHexStackIt
                 int totalGrey = 0;
                 int totalWhite = 0;
                 int totalGreyItems;
+                value = 0;
                 for (i = 0; i < visualizationData.Samples.Count; i++)
                 {
                     value += visualizationData.Samples[i];
