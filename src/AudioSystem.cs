@@ -59,7 +59,10 @@ namespace AvatarHexStackIt
             for (int sfx = sndEffects.Count - 1; sfx >= 0; sfx--)
             {
                 if (sndEffects[sfx].State == SoundState.Stopped)
+                {
+                    sndEffects[sfx].Dispose();
                     sndEffects.Remove(sndEffects[sfx]);
+                }
             }
         }
 

@@ -387,7 +387,7 @@ namespace AvatarHexStackIt
                     int desiredCol2 = -1;
 
                     i = 0;
-                    while (i < 6 && desiredCol2 <= 0 && desiredCol2 != desiredCol)
+                    while (i < 6 && (desiredCol2 <= 0 || desiredCol2 == desiredCol))
                     {
                         desiredCol2 = gameLogic.SpawnerLogic(currentLevel.Stages[currentStage].RedCount, currentLevel.Stages[currentStage].GreenCount,
                                                    currentLevel.Stages[currentStage].BlueCount, currentLevel.Stages[currentStage].YellowCount,
@@ -416,7 +416,7 @@ namespace AvatarHexStackIt
                                 int desiredCol3 = -1;
 
                                 i = 0;
-                                while (i < 2 && desiredCol3 <= 0 && desiredCol3 != desiredCol && desiredCol3 != desiredCol2)
+                                while (i < 2 && (desiredCol3 <= 0 || desiredCol3 == desiredCol || desiredCol3 == desiredCol2))
                                 {
                                     desiredCol3 = gameLogic.SpawnerLogic(currentLevel.Stages[currentStage].RedCount, currentLevel.Stages[currentStage].GreenCount,
                                                                currentLevel.Stages[currentStage].BlueCount, currentLevel.Stages[currentStage].YellowCount,
@@ -629,9 +629,10 @@ namespace AvatarHexStackIt
                         }
                     }
 
-                    // The collected item is removed in place, so the index now refers to the next
-                    // item.
+                    // The collected item is removed in place; the index steps back so the next
+                    // item is not skipped.
                     CollectibleItems.RemoveAt(i);
+                    i--;
                 }
                 else
                 {
@@ -644,6 +645,7 @@ namespace AvatarHexStackIt
                             MyPlayer.CrowdRating -= 0.025f;
                         gameLogic.RemoveItem(CollectibleItems[i].ItemColour);
                         CollectibleItems.RemoveAt(i);
+                        i--;
                     }
                 }
             }
@@ -660,11 +662,13 @@ namespace AvatarHexStackIt
                     if (CollectedItems[i].ItemPosition.Z < MyPlayer.Position.Z - 5)
                     {
                         CollectedItems.RemoveAt(i);
+                        i--;
                     }
                 }
                 else
                 {
                     CollectedItems.RemoveAt(i);
+                    i--;
                 }
             }
 

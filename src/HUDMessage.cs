@@ -136,8 +136,8 @@ namespace AvatarHexStackIt
             Color outlineColour = HUDOutlineCol;
             Color textColour = HUDMessageCol;
 
-            outlineColour.A = (byte)(255 * opacity );
-            textColour.A = (byte)(255 * opacity);
+            outlineColour.A = (byte)(255 * MathHelper.Clamp(opacity, 0, 1));
+            textColour.A = (byte)(255 * MathHelper.Clamp(opacity, 0, 1));
 
             // Text grows from scale 0.5 to 0.7 as it becomes opaque, giving a slight zoom during
             // the fades.

@@ -153,11 +153,11 @@ namespace AvatarHexStackIt
             // Bank !!!            
             if (padState.IsButtonDown(Buttons.A) && PreviousPadState.IsButtonUp(Buttons.A))
             {
+                int bankedSize = StackSize;
                 if (Bank())
                 {
-                    // Scales with the stack size read after Bank has zeroed it, so this is always
-                    // 0.30.
-                    vibValue = 0.30f + 0.5f*(float)StackSize/50f;
+                    // Scales with the banked stack's size, read before Bank zeroes it.
+                    vibValue = 0.30f + 0.5f*(float)bankedSize/50f;
 
                     if (vibValue > 1)
                         vibValue = 1;

@@ -145,7 +145,7 @@ namespace AvatarHexStackIt
                         g = b - 1;
                         b = 1;
                     }
-                    Color colLocal = new Color(r, b, g);
+                    Color colLocal = new Color(r, g, b);
                     // Dots are spread evenly across the width. A sample of +1 sits at the top
                     // edge, 0 at the middle and -1 at the bottom.
                     px = bounds.X + (bounds.Width * (i)) / visualizationData.Samples.Count;
