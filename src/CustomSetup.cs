@@ -420,7 +420,7 @@ namespace AvatarHexStackIt
             int NoSegs = ((int)song_seconds - 3) / seg_size;
             // Difficulty 0..4 maps to an offset of 0..1.0, added to every stage's level and
             // subtracted from its tempo.
-            float Addition = (float)CurrentDifficulty / 4.0F;
+            float Addition = CurrentDifficulty / 4.0F;
             // Per-segment increase, so the level value rises by about 1.0 over the whole song.
             float ChangeToAdd = 1.0f / NoSegs;
             //Start with a smaller square as adjustment is abrupt
@@ -432,7 +432,7 @@ namespace AvatarHexStackIt
                 TempoMultiplier = 1.5f - Addition;
             // Opening 0.5s stage uses a smaller starting value (0.25 instead of 0.5) to soften the
             // first change.
-            MyLevel.AddStage(new TimeSpan(0, 0, 0, 0, (int)(500)),
+            MyLevel.AddStage(new TimeSpan(0, 0, 0, 0, 500),
                 0.25F + Addition, 1, 1, 1, 1, 1,
                 TempoMultiplier);
             counter = 1;

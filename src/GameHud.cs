@@ -454,7 +454,7 @@ namespace AvatarHexStackIt
             {
                 // Integer division gives a chance of combo/50 percent, for example 2% at 100.
                 // Combos under 50 never trigger it.
-                if (rnd.Next(100) < (int)actualCombo/50)
+                if (rnd.Next(100) < actualCombo/50)
                     ShowHudMessage("Gutted!", currentCombo);
                 textComboMessage = "New Combo";
             }

@@ -94,7 +94,6 @@ namespace AvatarHexStackIt
 
             try
             {
-                Matrix local_world_matrix = mworld;
                 Game.GraphicsDevice.SetVertexBuffer(vertexBuffer);
                 Game.GraphicsDevice.Indices = indexBuffer;
                 be.CurrentTechnique.Passes[0].Apply();

@@ -183,8 +183,6 @@ namespace AvatarHexStackIt
 
             PlayerAvatar.TranslatePosition = new Vector3(-1.5f, 0, 1);
 
-            Vector3 CameraOffset = new Vector3(0, 2.5f, -2);          
-
             // Rebuilds the view each frame with the fixed offset (0, 1.8, 5) from the origin.
             SetViewTarget(new Vector3(0, 0, 0), false);
 
@@ -199,7 +197,6 @@ namespace AvatarHexStackIt
         /// </summary>
         public void Draw(SpriteBatch spriteBatch, SpriteFont fntTitle, SpriteFont fntMain, Texture2D btnA, Texture2D btnB, Texture2D btnRB,  Texture2D btnLB)
         {
-            Color colMainText = Color.Orange;
             Color colHighlightMain = Color.Aqua;
 
             txt.DrawCenteredText(spriteBatch, fntTitle, colHighlightMain, new Vector2(GraphicsDevice.Viewport.Width / 2, 60), "Instructions");
@@ -278,7 +275,7 @@ namespace AvatarHexStackIt
         {
             // Yaw is the stick direction turned by pi; for Velocity (0, 1) it is pi, facing back
             // along Z.
-            float yaw = (float)Math.Atan2((double)Velocity.X, (double)Velocity.Y) + 3.14159265f;
+            float yaw = (float)Math.Atan2(Velocity.X, Velocity.Y) + 3.14159265f;
             cameraRotation.Forward.Normalize();
             // The X rotation and axis-angle factors use angle 0, so only the yaw shapes the
             // result.

@@ -212,7 +212,6 @@ namespace AvatarHexStackIt
 
         public void Draw(SpriteBatch spriteBatch, SpriteFont fntMain, SpriteFont fntTitle, Texture2D btnA, Texture2D btnY)
         {
-            Color cTitle = Color.DarkGreen;
             Color cSelected = Color.Aqua;
             Color cUnselected = Color.DarkSeaGreen;
 

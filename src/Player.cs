@@ -157,7 +157,7 @@ namespace AvatarHexStackIt
                 if (Bank())
                 {
                     // Scales with the banked stack's size, read before Bank zeroes it.
-                    vibValue = 0.30f + 0.5f*(float)bankedSize/50f;
+                    vibValue = 0.30f + 0.5f*bankedSize/50f;
 
                     if (vibValue > 1)
                         vibValue = 1;
@@ -284,11 +284,11 @@ namespace AvatarHexStackIt
                 StackSize++;
                 // At Velocity 20 with StackSize 2 this adds 3 + (int)(2.2 * 2.4) = 3 + 5 = 8, so
                 // the stack grows to 13.
-                StackPoints = StackPoints + 3 + (int)((2+(float)StackSize / MIN_PLAYER_VELOCITY)*(Velocity * 0.1f + (float)StackSize / 5));
+                StackPoints = StackPoints + 3 + (int)((2+StackSize / MIN_PLAYER_VELOCITY)*(Velocity * 0.1f + (float)StackSize / 5));
 
                 // The 0.8 cap is reached at StackSize 300; the duration then grows to 0.15 + 0.06
                 // = 0.21 seconds.
-                float vibValue = 0.2f + (float)StackSize / 500f;
+                float vibValue = 0.2f + StackSize / 500f;
 
                 if (vibValue > 0.8f)
                     vibValue = 0.8f;

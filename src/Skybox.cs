@@ -95,9 +95,9 @@ namespace AvatarHexStackIt
         public void Draw(Matrix view, Matrix projection, Vector3 cameraPosition, Color col, BasicEffect be)
         {            
             //Colour the skybox
-            float r = (float)col.R / 255f;
-            float g = (float)col.G / 255f;
-            float b = (float)col.B / 255f;
+            float r = col.R / 255f;
+            float g = col.G / 255f;
+            float b = col.B / 255f;
             be.DiffuseColor = new Vector3(r, g, b);
             be.AmbientLightColor = new Vector3(r, g, b);
             // The passed BasicEffect only carries the tint: its first pass is applied before each

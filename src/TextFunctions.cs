@@ -46,7 +46,7 @@ namespace AvatarHexStackIt
             if (null != text)
             {
                 // Shifts left by the full width so the string ends exactly at position.X.
-                float drawPosX = position.X - (float)(font.MeasureString(text).X);
+                float drawPosX = position.X - font.MeasureString(text).X;
                 float drawPosY = position.Y;
                 spriteBatch.DrawString(font, text, new Vector2(drawPosX, drawPosY), col);
             }

@@ -50,14 +50,14 @@ namespace AvatarHexStackIt
             MyIndex = index;
             // Seeding the previous state stops a button still held from the prior screen from
             // firing a release on the first update.
-            prevPadState = GamePad.GetState((PlayerIndex)MyIndex);
+            prevPadState = GamePad.GetState(MyIndex);
             UserCash = cash;
         }
 
         public int Update(GameTime gameTime, int cash)
         {
             UserCash = cash;
-            GamePadState padState = GamePad.GetState((PlayerIndex)MyIndex);
+            GamePadState padState = GamePad.GetState(MyIndex);
 
             // Thumbstick moves repeat at most every 0.4s; the 0.3 deadzone ignores small stick
             // drift.
