@@ -76,7 +76,7 @@ namespace AvatarHexStackIt
 
         #region Update
         /// <summary>
-        /// Returns 5 to stay on this screen and 2 to go to the menu.
+        /// Returns CREDITS to stay on this screen and MENU to go to the menu.
         /// </summary>
         public int Update(GameTime gameTime)
         {
@@ -108,11 +108,11 @@ namespace AvatarHexStackIt
             // On B the method returns before prevMainState is updated.
             if (PadState.Buttons.B == ButtonState.Released && prevMainState.Buttons.B == ButtonState.Pressed)
             {
-                return 2;
+                return (int)STATE.MENU;
             }
 
             prevMainState = PadState;
-            return 5;
+            return (int)STATE.CREDITS;
         }
         #endregion
 

@@ -190,21 +190,21 @@ namespace AvatarHexStackIt
                 //Call BuildLevel() to build this level based on
                 //the selected song + difficulty + background
                 //to pass back into main
-                return 8;
+                return (int)STATE.GAME;
             }
             else if ((padState.Buttons.B == ButtonState.Released) &&
                     (prevPadState.Buttons.B == ButtonState.Pressed))
             {
                 //Go back to menus
-                return 2;
+                return (int)STATE.MENU;
             }
             else
             {
-                // prevPadState only advances on this path. After returning 8 or 2 it still holds
+                // prevPadState only advances on this path. After returning GAME or MENU it still holds
                 // the pressed state, which SetupMenu refreshes on the next entry.
                 prevPadState = padState;
                 base.Update(gameTime);
-                return 10;
+                return (int)STATE.CUSTOMSETUP;
             }
             
         }

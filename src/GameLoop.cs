@@ -436,7 +436,7 @@ namespace AvatarHexStackIt
             }
         }
         /// <summary>
-        /// Returns 8 while the level runs and 9 on the frame its total time is reached; the
+        /// Returns GAME while the level runs and GAMEOVER on the frame its total time is reached; the
         /// player's stack is banked at that point.
         /// </summary>
         public int Update(GameTime gameTime, AudioSystem myAudioSystem)
@@ -718,7 +718,7 @@ namespace AvatarHexStackIt
             {
                 MyPlayer.Bank();
                 MyPlayer.SetVibrate(gameTime, 0f, 0);
-                return 9; // Exit Level Gameplay
+                return (int)STATE.GAMEOVER; // Exit Level Gameplay
             }
             else
             {
@@ -727,7 +727,7 @@ namespace AvatarHexStackIt
                                 );
                 SetViewTarget(MyPlayer.Position, false);
                 base.Update(gameTime);
-                return 8; // Stay in Level
+                return (int)STATE.GAME; // Stay in Level
             }
         }
         #endregion

@@ -24,8 +24,8 @@ namespace AvatarHexStackIt
         SpriteBatch spriteBatch;
 
         // Game state tracking.
-        int GameState = 0;
-        int NextGameState = 1;
+        int GameState = (int)STATE.LOADING;
+        int NextGameState = (int)STATE.STARTSCREEN;
 
         // Game Mode tracking
         // 0=Campaign, 1=Custom, 2 = Tournament
@@ -169,8 +169,8 @@ namespace AvatarHexStackIt
             MyPlayerIndex = PlayerIndex.One;
 
             initialising = true;
-            GameState = 0;
-            NextGameState = 1;
+            GameState = (int)STATE.LOADING;
+            NextGameState = (int)STATE.STARTSCREEN;
 
             LoadingMsg = "Setting up avatars";
             MyAvatars = new List<Avatar>();
@@ -1311,35 +1311,35 @@ namespace AvatarHexStackIt
             spriteBatch.Begin();
             switch (GameState)
             {
-                case 0:
+                case (int)STATE.LOADING:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     spriteBatch.Draw(sprLogoMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     spriteBatch.DrawString(fntTitle, "Loading", new Vector2(GraphicsDevice.Viewport.Width / 2 - fntTitle.MeasureString("Loading").X / 2, (4 * GraphicsDevice.Viewport.Height / 5) - 10), Color.Orange);
                     spriteBatch.DrawString(fntMain, LoadingMsg, new Vector2(GraphicsDevice.Viewport.Width / 2 - fntMain.MeasureString(LoadingMsg).X / 2, GraphicsDevice.Viewport.Height-60), Color.DarkOrange);
                     break;
-                case 2:
+                case (int)STATE.MENU:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     spriteBatch.Draw(sprLogoBanner, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     MainMenu.Draw(spriteBatch, fntMain, fntTitle, btnA, btnY);
                     break;
-                case 6:
+                case (int)STATE.AVATARROOM:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     spriteBatch.Draw(sprLogoBanner, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     break;
-                case 7:
+                case (int)STATE.LEVELSELECT:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     DrawLevelBackgroundBox(GameLevels[LevelMenu.selectedLevelID].BackgroundTexId);
                     LevelMenu.Draw(spriteBatch, fntMain, fntTitle, btnA, btnX, btnY);
                     break;
 
-                case 11:
+                case (int)STATE.TOURNAMENTSETUP:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
 
                     DrawLevelBackgroundBox(Tournaments[TournamentSelectMenu.selectedTournamentID].Rounds[0].BackgroundTexId);
 
                     TournamentSelectMenu.Draw(spriteBatch, fntMain, fntTitle, btnA);
                     break;
-                case 12:
+                case (int)STATE.TOURNAMENTSTAGE:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     if (TournamentStageMenu.NextRound >= Tournaments[CurrentTournamentIndex].Rounds.Count)
                         DrawLevelBackgroundBox(Tournaments[CurrentTournamentIndex].Rounds[Tournaments[CurrentTournamentIndex].CurrentRound].BackgroundTexId);
@@ -1347,24 +1347,24 @@ namespace AvatarHexStackIt
 
                     TournamentStageMenu.Draw(spriteBatch, fntTitle, fntMain, true);
                     break;
-                case 13:
+                case (int)STATE.TOURNAMENTFINISH:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     TournamentStageMenu.Draw(spriteBatch, fntTitle, fntMain, false);
                     break;
-                case 1:
+                case (int)STATE.STARTSCREEN:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     spriteBatch.Draw(sprLogoMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     spriteBatch.DrawString(fntTitle, "Press Start", new Vector2(GraphicsDevice.Viewport.Width / 2 - fntTitle.MeasureString("Press Start").X / 2, 4 * GraphicsDevice.Viewport.Height / 5), Color.Orange);
                     break;
-                case 3:
+                case (int)STATE.HELP:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     InstructionsMenu.Draw(spriteBatch, fntTitle, fntMain, btnA, btnB,btnRB,btnLB);
                     break;
-                case 5:
+                case (int)STATE.CREDITS:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     CreditsMenu.Draw(spriteBatch, fntTitle, fntMain, btnA, btnB);
                     break;
-                case 9:
+                case (int)STATE.GAMEOVER:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     switch (GameMode)
                     {
@@ -1377,12 +1377,12 @@ namespace AvatarHexStackIt
                     }
                     GameOverMenu.Draw(spriteBatch, fntMain, fntTitle, btnA);
                     break;
-                case 10:
+                case (int)STATE.CUSTOMSETUP:
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     DrawLevelBackgroundBox(CustomSetupMenu.CurrentBackground);
                     CustomSetupMenu.Draw(spriteBatch, fntMain, fntTitle, btnA, btnY);
                     break;
-                case 8:
+                case (int)STATE.GAME:
                     RasterizerState previousRasterizerState = graphics.GraphicsDevice.RasterizerState;
                     RasterizerState tempRasterizerState = new RasterizerState();
 
@@ -1402,11 +1402,11 @@ namespace AvatarHexStackIt
 
             // This guy has to be drawn in the 3D space, because it's 3D
             // So its drawn after the spritebatch has finished
-            if (GameState == 2)
+            if (GameState == (int)STATE.MENU)
             {
                 MainMenu.DrawAvatar();
             }
-            if (GameState == 3)
+            if (GameState == (int)STATE.HELP)
             {
                 InstructionsMenu.DrawAvatar();
             }
@@ -1497,20 +1497,20 @@ namespace AvatarHexStackIt
             // Back button has just been released
             if (currentGamePadState.Buttons.Back == ButtonState.Released && previousGamePadState.Buttons.Back == ButtonState.Pressed)
             {
-                if (GameState != 0)
+                if (GameState != (int)STATE.LOADING)
                 {
-                    if (GameState == 1)
+                    if (GameState == (int)STATE.STARTSCREEN)
                     {
                         if (!saveSystem.Saving) Exit();
                     }
-                    else if (GameState == 2 && !saveSystem.Saving)
+                    else if (GameState == (int)STATE.MENU && !saveSystem.Saving)
                     {
                         try
                         {
                             // Loading from here on, so the main loop leaves the menus alone while
                             // the thread rebuilds them.
                             initialising = true;
-                            GameState = 0;
+                            GameState = (int)STATE.LOADING;
                             initialiseThread = new Thread(() => { ReinitialiseGame(); });
                             initialiseThread.Start();
                         }
@@ -1521,7 +1521,7 @@ namespace AvatarHexStackIt
                         try
                         {
                             StartMainMenu(gameTime);
-                            GameState = 2;
+                            GameState = (int)STATE.MENU;
                         }
                         catch { }
                     }
@@ -1530,18 +1530,18 @@ namespace AvatarHexStackIt
 
             switch (GameState)
             {
-                case 0:
+                case (int)STATE.LOADING:
                     if (!initialising)
                     {
                         GameState = NextGameState;
                         CurrentBgCol = Color.DeepPink;
                     }
                     break;
-                case 2:
+                case (int)STATE.MENU:
                     if (currentGamePadState.Buttons.Start == ButtonState.Pressed && previousGamePadState.Buttons.Start == ButtonState.Released)
                     {
                         CurrentBgCol = Color.AliceBlue;
-                        GameState = 7;
+                        GameState = (int)STATE.LEVELSELECT;
                         StartLevelSelect();
                     }
                     GameState = MainMenu.Update(gameTime);
@@ -1551,22 +1551,22 @@ namespace AvatarHexStackIt
                     }
                     switch (GameState)
                     {
-                        case 4:
+                        case (int)STATE.QUIT:
                             Exit();
                             break;
-                        case 7:
+                        case (int)STATE.LEVELSELECT:
                             GameMode = 0;
                             CurrentBgCol = Color.AliceBlue;
-                            GameState = 7;
+                            GameState = (int)STATE.LEVELSELECT;
                             StartLevelSelect();
                             break;
-                        case 11:
+                        case (int)STATE.TOURNAMENTSETUP:
                             GameMode = 2;
                             CurrentBgCol = Color.DarkViolet;
-                            GameState = 11;
+                            GameState = (int)STATE.TOURNAMENTSETUP;
                             StartTournamentSelect();
                             break;
-                        case 10:
+                        case (int)STATE.CUSTOMSETUP:
                             if (MySongs.Count > 0)
                             {
                                 MySongs.OrderBy(sortSongs => sortSongs.Artist.Name);
@@ -1576,7 +1576,7 @@ namespace AvatarHexStackIt
                             }
                             else
                             {
-                                GameState = 2;
+                                GameState = (int)STATE.MENU;
                                 StartMainMenu(gameTime);
                                 using (MediaLibrary mediaLibrary = new MediaLibrary())
                                 {
@@ -1585,17 +1585,17 @@ namespace AvatarHexStackIt
                                 }
                             }
                             break;
-                        case 5:
+                        case (int)STATE.CREDITS:
                             StartCredits(gameTime);
                             break;
-                        case 3:
+                        case (int)STATE.HELP:
                             StartInstructions(gameTime);
                             break;
                     }
                     break;
-                case 10:
+                case (int)STATE.CUSTOMSETUP:
                     GameState = CustomSetupMenu.Update(gameTime);
-                    if (GameState == 8)
+                    if (GameState == (int)STATE.GAME)
                     {
                         CustomLevel = CustomSetupMenu.BuildLevel(CustomLevel);
                         GameMode = 1;
@@ -1603,12 +1603,12 @@ namespace AvatarHexStackIt
                         StartGame(gameTime, CustomLevel);
                         StartSong(CustomSetupMenu.CurrentSongID, true);
                     }
-                    if (GameState == 2)
+                    if (GameState == (int)STATE.MENU)
                     {
                         StartMainMenu(gameTime);
                     }
                     break;
-                case 7:
+                case (int)STATE.LEVELSELECT:
                     if (LevelMenu.UserCash != userMoney)
                     {
                         StartLevelSelect();
@@ -1625,18 +1625,18 @@ namespace AvatarHexStackIt
                             saveSystem.Save();
                         }
                     }
-                    if (GameState == 2)
+                    if (GameState == (int)STATE.MENU)
                     {
                         StartMainMenu(gameTime);
                     }
-                    if (GameState == 8)
+                    if (GameState == (int)STATE.GAME)
                     {
                         CurrentLevelIndex = LevelMenu.selectedLevelID;
                         StartGame(gameTime, GameLevels[CurrentLevelIndex]);
                         StartSong(GameLevels[CurrentLevelIndex].LevelSong, false);
                     }
                     break;
-                case 11:
+                case (int)STATE.TOURNAMENTSETUP:
                     GameState = TournamentSelectMenu.Update(gameTime, userMoney);
                     CurrentTournamentIndex = TournamentSelectMenu.selectedTournamentID;
                     if (TournamentSelectMenu.requestTournamentUnlock)
@@ -1653,7 +1653,7 @@ namespace AvatarHexStackIt
                     Tournaments[CurrentTournamentIndex].CurrentRound = 0;
                     Tournaments[CurrentTournamentIndex].CurrentPlayer = 0;
                     Tournaments[CurrentTournamentIndex].GetCurrentRound();
-                    if (GameState == 8)
+                    if (GameState == (int)STATE.GAME)
                     {
                         // Players take their turns in controller order
                         MyGamers = MyGamers.OrderBy(gamer => gamer.PlayerIndex).ToList();
@@ -1662,13 +1662,13 @@ namespace AvatarHexStackIt
                         SetupTournamentRound(gameTime);
                         StartTournamentRound(gameTime);
                     }
-                    if (GameState == 2)
+                    if (GameState == (int)STATE.MENU)
                     {
                         GameMode = 0;
                         StartMainMenu(gameTime);
                     }
                     break;
-                case 1:
+                case (int)STATE.STARTSCREEN:
                     int selectedPlayer = StartScreenMenu.Update(gameTime);
                     if (selectedPlayer >= 0)
                     {
@@ -1683,11 +1683,11 @@ namespace AvatarHexStackIt
                         StartMainMenu(gameTime);
                     }
                     break;
-                case 9:
+                case (int)STATE.GAMEOVER:
                     GameState = GameOverMenu.Update(gameTime);
                     switch (GameState)
                     {
-                        case 8:
+                        case (int)STATE.GAME:
                             switch (GameMode)
                             {
                                 case 1:
@@ -1702,23 +1702,23 @@ namespace AvatarHexStackIt
                                     break;
                             }
                             break;
-                        case 7:
+                        case (int)STATE.LEVELSELECT:
                             switch (GameMode)
                             {
                                 case 1:
-                                    GameState = 10;
+                                    GameState = (int)STATE.CUSTOMSETUP;
                                     CurrentBgCol = Color.Black;
                                     CustomSetupMenu.SetupMenu(MyPlayerIndex, MySongs);
                                     break;
                                 case 2:
-                                    GameState = 9;
+                                    GameState = (int)STATE.GAMEOVER;
                                     break;
                                 default:
                                     StartLevelSelect();
                                     break;
                             }
                             break;
-                        case 2:
+                        case (int)STATE.MENU:
                             StartMainMenu(gameTime);
                             break;
                     }
@@ -1727,9 +1727,9 @@ namespace AvatarHexStackIt
                         StartMainMenu(gameTime);
                     }
                     break;
-                case 8:
+                case (int)STATE.GAME:
                     GameState = MainGame.Update(gameTime, audioSystem);
-                    if (GameState == 9)
+                    if (GameState == (int)STATE.GAMEOVER)
                     {
                         GC.Collect();
                         for (int i = 0; i < 4; i++) GamePad.SetVibration((PlayerIndex)i, 0f, 0f);
@@ -1737,7 +1737,7 @@ namespace AvatarHexStackIt
                         int cash;
                         if (GameMode == 2)
                         {
-                            GameState = 12;
+                            GameState = (int)STATE.TOURNAMENTSTAGE;
                             cash = CalculateMoney();
                             SaveHighScore(MyGamers[Tournaments[CurrentTournamentIndex].CurrentPlayer].PlayerIndex);
                             StartTournamentStageMenu(gameTime);
@@ -1754,9 +1754,9 @@ namespace AvatarHexStackIt
                         StartMainMenu(gameTime);
                     }
                     break;
-                case 12:
+                case (int)STATE.TOURNAMENTSTAGE:
                     GameState = TournamentStageMenu.StageMenuUpdate(gameTime, GameState);
-                    if (GameState == 8)
+                    if (GameState == (int)STATE.GAME)
                     {
                         if (DecideTournamentRound(gameTime))
                         {
@@ -1765,24 +1765,24 @@ namespace AvatarHexStackIt
                         }
                     }
                     break;
-                case 13:
+                case (int)STATE.TOURNAMENTFINISH:
                     GameState = TournamentStageMenu.FinishMenuUpdate(gameTime, GameState);
-                    if (GameState == 2)
+                    if (GameState == (int)STATE.MENU)
                     {
                         GameMode = 0;
                         StartMainMenu(gameTime);
                     }
                     break;
-                case 5:
+                case (int)STATE.CREDITS:
                     GameState = CreditsMenu.Update(gameTime);
-                    if (GameState == 2)
+                    if (GameState == (int)STATE.MENU)
                     {
                         StartMainMenu(gameTime);
                     }
                     break;
-                case 3:
+                case (int)STATE.HELP:
                     GameState = InstructionsMenu.Update(gameTime);
-                    if (GameState == 2)
+                    if (GameState == (int)STATE.MENU)
                     {
                         StartMainMenu(gameTime);
                     }
@@ -1828,7 +1828,7 @@ namespace AvatarHexStackIt
                 MyAvatar = new Avatar(this);
                 MyAvatar.Initialize();
                 initialising = true;
-                GameState = 0;
+                GameState = (int)STATE.LOADING;
                 initialiseThread = new Thread(() => { ReinitialiseGame(); });
                 initialiseThread.Start();
             }
@@ -1881,8 +1881,8 @@ namespace AvatarHexStackIt
                 if (saveSystem.Enabled && saveSystem.gotStorage)
                 {
                     initialising = true;
-                    GameState = 0;
-                    NextGameState = 2;
+                    GameState = (int)STATE.LOADING;
+                    NextGameState = (int)STATE.MENU;
                     LoadingMsg = "Loading Save Data";
                     while (saveSystem.Enabled && saveSystem.Saving) System.Threading.Thread.Sleep(50);
                     System.Threading.Thread.Sleep(500);
@@ -1903,7 +1903,7 @@ namespace AvatarHexStackIt
                     userMoney = saveSystem.GetMoney();
                     if (saveSystem.GetRunCount() == 0)
                     {
-                        NextGameState = 3;
+                        NextGameState = (int)STATE.HELP;
                         StartInstructions(gameTime);
                     }
                     saveSystem.Save();
@@ -2013,7 +2013,7 @@ namespace AvatarHexStackIt
             CurrentBgCol = Color.Gold;
             GetCurrentPlayerName(MyPlayerIndex);
             MainMenu.SetupMenu(MyPlayerIndex, MyAvatar, MyPlayerName);
-            GameState = 2;
+            GameState = (int)STATE.MENU;
         }
 
         private void StartInstructions(GameTime gameTime)
@@ -2042,13 +2042,13 @@ namespace AvatarHexStackIt
                 }
             }
             InstructionsMenu.SetupMenu(MyPlayerIndex, MyAvatar);
-            GameState = 3;
+            GameState = (int)STATE.HELP;
         }
 
         private void StartCredits(GameTime gameTime)
         {
             CreditsMenu.SetupMenu(MyPlayerIndex, gameTime);
-            GameState = 5;
+            GameState = (int)STATE.CREDITS;
         }
 
         private string GetCurrentPlayerName(PlayerIndex CurrentPlayer)
@@ -2138,7 +2138,7 @@ namespace AvatarHexStackIt
             }
             MainGame.SetPlayerAvatar(MyAvatar);
             CurrentBgCol = Color.Black;
-            GameState = 8;
+            GameState = (int)STATE.GAME;
 
 
             MainGame.SetLevel(CurrentLevel);
@@ -2253,7 +2253,7 @@ namespace AvatarHexStackIt
             {
                 if (!Tournaments[CurrentTournamentIndex].NextRound())
                 {
-                    GameState = 13;
+                    GameState = (int)STATE.TOURNAMENTFINISH;
                     return false;
                 }
             }
@@ -2468,8 +2468,8 @@ namespace AvatarHexStackIt
         private void ReinitialiseGame()
         {
             initialising = true;
-            GameState = 0;
-            NextGameState = 1;
+            GameState = (int)STATE.LOADING;
+            NextGameState = (int)STATE.STARTSCREEN;
 
             LoadingMsg = "Reset Avatar";
             MyAvatar = new Avatar(this);

@@ -47,13 +47,11 @@ namespace AvatarHexStackIt
         }
 
         /// <summary>
-        /// Returns 9 to stay on this screen. With A: 8 play again, 7 level/song select, 2 menu. X
-        /// returns 7.
+        /// Returns GAMEOVER to stay on this screen. With A: GAME play again, LEVELSELECT level/song
+        /// select, MENU menu. X returns LEVELSELECT.
         /// </summary>
         public int Update(GameTime gameTime)
         {
-            int i_sl;
-
             // Reward counts up by 4..9 per frame for display, then snaps to the exact MoneyRun.
             if (DisplayReward < MoneyRun)
                 DisplayReward += rnd.Next(4, 10);
@@ -110,14 +108,11 @@ namespace AvatarHexStackIt
                     switch (selected)
                     {
                         case 0:
-                            i_sl = 8;
-                            return i_sl;
+                            return (int)STATE.GAME;
                         case 1:
-                            i_sl = 7;
-                            return i_sl;
+                            return (int)STATE.LEVELSELECT;
                         case 2:
-                            i_sl = 2;
-                            return i_sl;
+                            return (int)STATE.MENU;
                     }
                 }
             }
@@ -125,8 +120,7 @@ namespace AvatarHexStackIt
                     (padState.Buttons.X == ButtonState.Released))
             {
                 //Replay next level
-                i_sl = 7;
-                return i_sl;
+                return (int)STATE.LEVELSELECT;
             }
             else
             {
@@ -134,8 +128,7 @@ namespace AvatarHexStackIt
                 // it on the next entry.
                 prevPadState = padState;
                 base.Update(gameTime);
-                i_sl = 9;
-                return i_sl;
+                return (int)STATE.GAMEOVER;
             }
         }
 

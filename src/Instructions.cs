@@ -139,14 +139,14 @@ namespace AvatarHexStackIt
             {
                 // A on the last page leaves; on earlier pages it moves to the next page.
                 if(SelectedMenuState == MaxSelectedMenuState)
-                    return 2;
+                    return (int)STATE.MENU;
 
                 SelectedMenuState++;            
             }
 
             if (padState.Buttons.B == ButtonState.Released && prevPadState.Buttons.B == ButtonState.Pressed)
             {
-                return 2;
+                return (int)STATE.MENU;
             }
 
             // RB and LB wrap around the three pages and restart the ten-second timer.
@@ -188,8 +188,8 @@ namespace AvatarHexStackIt
 
             base.Update(gameTime);
 
-            // Staying on this screen is reported as 3.
-            return 3;
+            // Staying on this screen is reported as HELP.
+            return (int)STATE.HELP;
         }
 
         /// <summary>
@@ -223,7 +223,7 @@ namespace AvatarHexStackIt
 
             spriteBatch.Draw(btnA, new Vector2(GraphicsDevice.Viewport.Width - 60 - btnA.Width, GraphicsDevice.Viewport.Height - 80 - btnA.Height), Color.White);
 
-            // On the last page the A prompt reads "Menu", since A then returns 2.
+            // On the last page the A prompt reads "Menu", since A then returns MENU.
             if(SelectedMenuState == MaxSelectedMenuState)
                 txt.DrawRightText(spriteBatch, fntMain, colHighlightMain, new Vector2(GraphicsDevice.Viewport.Width - 70 - btnA.Width, GraphicsDevice.Viewport.Height - 80 - btnA.Height / 2 - fntMain.MeasureString("Menu").Y / 2), "Menu");
             else 

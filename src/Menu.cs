@@ -94,8 +94,8 @@ namespace AvatarHexStackIt
         }
 
         /// <summary>
-        /// Returns the next screen code: 2 keeps the menu, a selected item returns 7, 10, 11, 3, 5
-        /// or 4. RequestNewSong is true only for the frame the X button is released.
+        /// Returns the next screen code: MENU keeps the menu, a selected item returns LEVELSELECT,
+        /// CUSTOMSETUP, TOURNAMENTSETUP, HELP, CREDITS or QUIT. RequestNewSong is true only for the frame the X button is released.
         /// </summary>
         public int Update(GameTime gameTime)
         {
@@ -148,17 +148,17 @@ namespace AvatarHexStackIt
                 switch (SelectedItem)
                 {
                     case 0:
-                        return 7;
+                        return (int)STATE.LEVELSELECT;
                     case 1:
-                        return 10;
+                        return (int)STATE.CUSTOMSETUP;
                     case 2:
-                        return 11;
+                        return (int)STATE.TOURNAMENTSETUP;
                     case 3:
-                        return 3;
+                        return (int)STATE.HELP;
                     case 4:
-                        return 5;
+                        return (int)STATE.CREDITS;
                     case 5:
-                        return 4;
+                        return (int)STATE.QUIT;
                 }
             }
 
@@ -207,7 +207,7 @@ namespace AvatarHexStackIt
             SetViewTarget(new Vector3(0f,0f,0f), false);
             
             base.Update(gameTime);
-            return 2;
+            return (int)STATE.MENU;
         }
 
         public void Draw(SpriteBatch spriteBatch, SpriteFont fntMain, SpriteFont fntTitle, Texture2D btnA, Texture2D btnY)

@@ -125,18 +125,18 @@ namespace AvatarHexStackIt
             if (padState.Buttons.B == ButtonState.Released && prevPadState.Buttons.B == ButtonState.Pressed)
             {
                 // B is checked before A, so pressing both at release returns to the main menu.
-                return 2;      // We're moving back to the main menu
+                return (int)STATE.MENU;      // We're moving back to the main menu
             }
             else
             {
                 // A on a locked tournament unlocks it if affordable but does not start it; a
-                // second A press then returns 8.
+                // second A press then returns GAME.
                 if (padState.Buttons.A == ButtonState.Released && prevPadState.Buttons.A == ButtonState.Pressed)
                 {
                     // We're a go, well almost, preview it first.
 
                     if (Tournaments[selectedTournament].Locked == false)
-                        return 8;
+                        return (int)STATE.GAME;
                     else if (UserCash >= Tournaments[selectedTournament].Cost && Tournaments[selectedTournament].Locked == true)
                     {
                         requestTournamentUnlock = true;
@@ -164,11 +164,11 @@ namespace AvatarHexStackIt
                 if (TourneyRating > 3.3) TourneyDifficulty = "Hard";
                 if (TourneyRating > 4.3) TourneyDifficulty = "Insane";
 
-                // prevPadState is only saved on this path; the early returns 2 and 8 skip it and
+                // prevPadState is only saved on this path; the early returns MENU and GAME skip it and
                 // the base update.
                 prevPadState = padState;
                 base.Update(gameTime);
-                return 11;              // Just sit here drawing, don't do anything
+                return (int)STATE.TOURNAMENTSETUP;              // Just sit here drawing, don't do anything
             }
         }
 
