@@ -56,7 +56,7 @@ namespace AvatarHexStackIt
             MyLevel = new Level();
             // Placeholder one-minute level so MyLevel is valid before BuildLevel replaces its
             // settings.
-            MyLevel.Initialize(32, new TimeSpan(0, 1, 0), "Custom", 11,
+            MyLevel.Initialize((int)LEVELID.CUSTOM, new TimeSpan(0, 1, 0), "Custom", (int)SONG.CUSTOM,
                              false, CurrentDifficulty, Color.White, 2, 2, false, 0);
             txt = new TextFunctions(Game);
             txt.Initialize();
@@ -407,7 +407,7 @@ namespace AvatarHexStackIt
             // Must run before Initialize so colGround, CurrentGround and DarkText match
             // CurrentBackground.
             DecideLevelColors();
-            MyLevel.Initialize(32, mySong.Duration, "Custom", 11,
+            MyLevel.Initialize((int)LEVELID.CUSTOM, mySong.Duration, "Custom", (int)SONG.CUSTOM,
                             DarkText, CurrentDifficulty, colGround,
                             CurrentBackground, CurrentGround, false, 0);
             

@@ -702,13 +702,13 @@ namespace AvatarHexStackIt
             }
 
             // Only the next stage's start time is checked, so at most one stage advances per
-            // frame. Level 32 re-tunes each new stage from the music.
+            // frame. The custom level re-tunes each new stage from the music.
             if (currentStage < currentLevel.Stages.Count - 1)
             {
                 if (gameTime.TotalGameTime - LeveLStartTime >= currentLevel.Stages[currentStage + 1].StartTime)
                 {
                     currentStage += 1;
-                    if (currentLevel.ID == 32)
+                    if (currentLevel.ID == (int)LEVELID.CUSTOM)
                     {
                         AdjustStage();
                     }

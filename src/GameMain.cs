@@ -29,7 +29,7 @@ namespace AvatarHexStackIt
 
         // Game Mode tracking
         // 0=Campaign, 1=Custom, 2 = Tournament
-        int GameMode = 0;
+        int GameMode = (int)MODE.NORMAL;
 
 
         // Setups my Avatar
@@ -1368,7 +1368,7 @@ namespace AvatarHexStackIt
                     spriteBatch.Draw(bgMain, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
                     switch (GameMode)
                     {
-                        case 1:
+                        case (int)MODE.CUSTOM:
                             DrawLevelBackgroundBox(CustomLevel.BackgroundTexId);
                             break;
                         default:
@@ -1555,13 +1555,13 @@ namespace AvatarHexStackIt
                             Exit();
                             break;
                         case (int)STATE.LEVELSELECT:
-                            GameMode = 0;
+                            GameMode = (int)MODE.NORMAL;
                             CurrentBgCol = Color.AliceBlue;
                             GameState = (int)STATE.LEVELSELECT;
                             StartLevelSelect();
                             break;
                         case (int)STATE.TOURNAMENTSETUP:
-                            GameMode = 2;
+                            GameMode = (int)MODE.TOURNAMENT;
                             CurrentBgCol = Color.DarkViolet;
                             GameState = (int)STATE.TOURNAMENTSETUP;
                             StartTournamentSelect();
@@ -1570,7 +1570,7 @@ namespace AvatarHexStackIt
                             if (MySongs.Count > 0)
                             {
                                 MySongs.OrderBy(sortSongs => sortSongs.Artist.Name);
-                                GameMode = 1;
+                                GameMode = (int)MODE.CUSTOM;
                                 CurrentBgCol = Color.Black;
                                 CustomSetupMenu.SetupMenu(MyPlayerIndex, MySongs);
                             }
@@ -1598,7 +1598,7 @@ namespace AvatarHexStackIt
                     if (GameState == (int)STATE.GAME)
                     {
                         CustomLevel = CustomSetupMenu.BuildLevel(CustomLevel);
-                        GameMode = 1;
+                        GameMode = (int)MODE.CUSTOM;
                         CurrentLevelIndex = CustomLevel.ID;
                         StartGame(gameTime, CustomLevel);
                         StartSong(CustomSetupMenu.CurrentSongID, true);
@@ -1664,7 +1664,7 @@ namespace AvatarHexStackIt
                     }
                     if (GameState == (int)STATE.MENU)
                     {
-                        GameMode = 0;
+                        GameMode = (int)MODE.NORMAL;
                         StartMainMenu(gameTime);
                     }
                     break;
@@ -1690,11 +1690,11 @@ namespace AvatarHexStackIt
                         case (int)STATE.GAME:
                             switch (GameMode)
                             {
-                                case 1:
+                                case (int)MODE.CUSTOM:
                                     StartGame(gameTime, CustomLevel);
                                     StartSong(CustomSetupMenu.CurrentSongID, true);
                                     break;
-                                case 2:
+                                case (int)MODE.TOURNAMENT:
                                     break;
                                 default:
                                     StartGame(gameTime, GameLevels[CurrentLevelIndex]);
@@ -1705,12 +1705,12 @@ namespace AvatarHexStackIt
                         case (int)STATE.LEVELSELECT:
                             switch (GameMode)
                             {
-                                case 1:
+                                case (int)MODE.CUSTOM:
                                     GameState = (int)STATE.CUSTOMSETUP;
                                     CurrentBgCol = Color.Black;
                                     CustomSetupMenu.SetupMenu(MyPlayerIndex, MySongs);
                                     break;
-                                case 2:
+                                case (int)MODE.TOURNAMENT:
                                     GameState = (int)STATE.GAMEOVER;
                                     break;
                                 default:
@@ -1735,7 +1735,7 @@ namespace AvatarHexStackIt
                         for (int i = 0; i < 4; i++) GamePad.SetVibration((PlayerIndex)i, 0f, 0f);
                         saveSystem.IncreaseRunCount();
                         int cash;
-                        if (GameMode == 2)
+                        if (GameMode == (int)MODE.TOURNAMENT)
                         {
                             GameState = (int)STATE.TOURNAMENTSTAGE;
                             cash = CalculateMoney();
@@ -1769,7 +1769,7 @@ namespace AvatarHexStackIt
                     GameState = TournamentStageMenu.FinishMenuUpdate(gameTime, GameState);
                     if (GameState == (int)STATE.MENU)
                     {
-                        GameMode = 0;
+                        GameMode = (int)MODE.NORMAL;
                         StartMainMenu(gameTime);
                     }
                     break;
@@ -2054,7 +2054,7 @@ namespace AvatarHexStackIt
         private string GetCurrentPlayerName(PlayerIndex CurrentPlayer)
         {
             MyPlayerName = "Guest";
-            if (GameMode == 2) MyPlayerName = MyGamers[Tournaments[CurrentTournamentIndex].CurrentPlayer].Gamertag;
+            if (GameMode == (int)MODE.TOURNAMENT) MyPlayerName = MyGamers[Tournaments[CurrentTournamentIndex].CurrentPlayer].Gamertag;
             else
             {
                 for (int i = 0; i < MyGamers.Count; i++)
@@ -2092,7 +2092,7 @@ namespace AvatarHexStackIt
             int PlayerScore = MainGame.GetCurrentScore();
             int HighScore = 666;
             string HighScoreName = "Some Dude";
-            if (GameMode != 1)
+            if (GameMode != (int)MODE.CUSTOM)
             {
                 HighScore = Scores.GetHighScoreValue(CurrentLevelIndex);
                 HighScoreName = Scores.GetHighScoreName(CurrentLevelIndex);
@@ -2100,11 +2100,11 @@ namespace AvatarHexStackIt
 
             switch (GameMode)
             {
-                case 1:
+                case (int)MODE.CUSTOM:
                     GameOverMenu.SetCurrentLevelDetails(PlayerScore, MyPlayerName, -1, "N/A", cash, cash, CustomLevel, MyPlayerIndex, true, gameTime);
                     GameOverMenu.CustomSongName = MySongs[CustomSetupMenu.CurrentSongID].Name;
                     break;
-                case 2:
+                case (int)MODE.TOURNAMENT:
                     GameOverMenu.SetCurrentLevelDetails(PlayerScore, MyGamers[Tournaments[CurrentTournamentIndex].CurrentPlayer].Gamertag, HighScore, HighScoreName, cash, cash, Tournaments[CurrentTournamentIndex].GetCurrentRound(), MyPlayerIndex, false, gameTime);
                     break;
                 default:
@@ -2197,13 +2197,13 @@ namespace AvatarHexStackIt
                     break;
             }
 
-            if (GameMode == 2) MainGame.InitiateLevel(gameTime, MyGamers[Tournaments[CurrentTournamentIndex].CurrentPlayer].PlayerIndex, Background, Ground);
+            if (GameMode == (int)MODE.TOURNAMENT) MainGame.InitiateLevel(gameTime, MyGamers[Tournaments[CurrentTournamentIndex].CurrentPlayer].PlayerIndex, Background, Ground);
             else MainGame.InitiateLevel(gameTime, MyPlayerIndex, Background, Ground);
         }
 
         private bool SaveHighScore(PlayerIndex CurrentPlayer)
         {
-            if (GameMode != 1)
+            if (GameMode != (int)MODE.CUSTOM)
             {
                 try
                 {
@@ -2242,7 +2242,7 @@ namespace AvatarHexStackIt
         {
             Level thisLevel = Tournaments[CurrentTournamentIndex].GetCurrentRound();
             CurrentLevelIndex = thisLevel.ID;
-            GameMode = 2;
+            GameMode = (int)MODE.TOURNAMENT;
             StartGame(gameTime, thisLevel);
             StartSong(thisLevel.LevelSong, false);
         }
@@ -2268,12 +2268,12 @@ namespace AvatarHexStackIt
 
             switch (GameMode)
             {
-                case 1:
+                case (int)MODE.CUSTOM:
                     TackTheMoneyOn += (int)CustomLevel.TotalTime.TotalSeconds; // You have earned MONIES for the time the song takes
                     TackTheMoneyOn += CustomLevel.Difficulty * 500;
                     TackTheMoneyOn /= 25;
                     break;
-                case 2:
+                case (int)MODE.TOURNAMENT:
                     CurrentHighScore = Scores.GetHighScoreValue(CurrentLevelIndex);
                     if (TempScore >= CurrentHighScore) TackTheMoneyOn += 2500; // If you get ANOTHER high score, you get extra
                     TackTheMoneyOn += (int)Tournaments[CurrentTournamentIndex].GetCurrentRound().TotalTime.TotalSeconds;
