@@ -51,7 +51,7 @@ namespace AvatarHexStackIt
             // LoadContent runs after base.Initialize, so animations exist before the first Update.
             base.Initialize();
 
-            CurrentAnimationType = 0;
+            CurrentAnimationType = (int)ANIMATION_TYPE.STAND;
 
             // Load our assets now.
             LoadContent();
@@ -132,48 +132,48 @@ namespace AvatarHexStackIt
             {
                 switch (CurrentAnimationType)
                 {
-                    case 0:
+                    case (int)ANIMATION_TYPE.STAND:
                         avatarStandAnimation.Update(gameTime.ElapsedGameTime, true);
                         break;
-                    case 1:
+                    case (int)ANIMATION_TYPE.IDLE1:
                         if (avatarDescription.BodyType == AvatarBodyType.Female)
                             avatarFemaleIdle1Animation.Update(gameTime.ElapsedGameTime, true);
                         else
                             avatarMaleIdle1Animation.Update(gameTime.ElapsedGameTime, true);
                         break;
-                    case 2:
+                    case (int)ANIMATION_TYPE.IDLE2:
                         if (avatarDescription.BodyType == AvatarBodyType.Female)
                             avatarFemaleIdle2Animation.Update(gameTime.ElapsedGameTime, true);
                         else
                             avatarMaleIdle2Animation.Update(gameTime.ElapsedGameTime, true);
 
                         break;
-                    case 3:
+                    case (int)ANIMATION_TYPE.IDLE3:
                         if (avatarDescription.BodyType == AvatarBodyType.Female)
                             avatarFemaleIdle3Animation.Update(gameTime.ElapsedGameTime, true);
                         else
                             avatarMaleIdle3Animation.Update(gameTime.ElapsedGameTime, true);
 
                         break;
-                    case 7:
+                    case (int)ANIMATION_TYPE.ANGRY:
                         if (avatarDescription.BodyType == AvatarBodyType.Female)
                             avatarFemaleAngryAnimation.Update(gameTime.ElapsedGameTime, true);
                         else
                             avatarMaleAngryAnimation.Update(gameTime.ElapsedGameTime, true);
                         break;
-                    case 4:
+                    case (int)ANIMATION_TYPE.WAVE:
                         avatarWaveAnimation.Update(gameTime.ElapsedGameTime, true);
                         break;
-                    case 6:
+                    case (int)ANIMATION_TYPE.CELEBRATE:
                         avatarCelebrateAnimation.Update(gameTime.ElapsedGameTime, true);
                         break;
-                    case 5:
+                    case (int)ANIMATION_TYPE.CLAP:
                         avatarClapAnimation.Update(gameTime.ElapsedGameTime, true);
                         break;
-                    case 9:
+                    case (int)ANIMATION_TYPE.RUN:
                         avatarRunAnimation.Update(gameTime.ElapsedGameTime, true);
                         break;
-                    case 8:
+                    case (int)ANIMATION_TYPE.WALK:
                         avatarWalkAnimation.Update(gameTime.ElapsedGameTime, true);
                         break;
                         
@@ -258,49 +258,49 @@ namespace AvatarHexStackIt
 
                     switch (CurrentAnimationType)
                     {
-                        case 0:
+                        case (int)ANIMATION_TYPE.STAND:
                             avatarRenderer.Draw(avatarStandAnimation);
                             break;
-                        case 1:
+                        case (int)ANIMATION_TYPE.IDLE1:
                             if (avatarDescription.BodyType == AvatarBodyType.Female)
                                 avatarRenderer.Draw(avatarFemaleIdle1Animation);
                             else
                                 avatarRenderer.Draw(avatarMaleIdle1Animation);
 
                             break;
-                        case 2:
+                        case (int)ANIMATION_TYPE.IDLE2:
                             if (avatarDescription.BodyType == AvatarBodyType.Female)
                                 avatarRenderer.Draw(avatarFemaleIdle2Animation);
                             else
                                 avatarRenderer.Draw(avatarMaleIdle2Animation);
 
                             break;
-                        case 3:
+                        case (int)ANIMATION_TYPE.IDLE3:
                             if (avatarDescription.BodyType == AvatarBodyType.Female)
                                 avatarRenderer.Draw(avatarFemaleIdle3Animation);
                             else
                                 avatarRenderer.Draw(avatarMaleIdle3Animation);
 
                             break;
-                        case 7:
+                        case (int)ANIMATION_TYPE.ANGRY:
                             if (avatarDescription.BodyType == AvatarBodyType.Female)
                                 avatarRenderer.Draw(avatarFemaleAngryAnimation);
                             else
                                 avatarRenderer.Draw(avatarMaleAngryAnimation);
                             break;
-                        case 4:
+                        case (int)ANIMATION_TYPE.WAVE:
                             avatarRenderer.Draw(avatarWaveAnimation);
                             break;
-                        case 6:
+                        case (int)ANIMATION_TYPE.CELEBRATE:
                             avatarRenderer.Draw(avatarCelebrateAnimation);
                             break;
-                        case 5:
+                        case (int)ANIMATION_TYPE.CLAP:
                             avatarRenderer.Draw(avatarClapAnimation);
                             break;
-                        case 9:
+                        case (int)ANIMATION_TYPE.RUN:
                             avatarRenderer.Draw(avatarRunAnimation);
                             break;
-                        case 8:
+                        case (int)ANIMATION_TYPE.WALK:
                             avatarRenderer.Draw(avatarWalkAnimation);
                             break;
                         // Unknown codes draw standing, but Update advances nothing for them, so

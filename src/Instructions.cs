@@ -78,7 +78,7 @@ namespace AvatarHexStackIt
 
             PlayerAvatar = new Avatar(Game);
             PlayerAvatar.Initialize();
-            PlayerAvatar.CurrentAnimationType = 9;
+            PlayerAvatar.CurrentAnimationType = (int)ANIMATION_TYPE.RUN;
             PlayerAvatar.Rotation = 4.3982296f;
             PlayerAvatar.TranslatePosition = new Vector3(-1.0f, 0, 3);
 
@@ -113,7 +113,7 @@ namespace AvatarHexStackIt
             // from counting as a release on the first update.
             prevPadState = GamePad.GetState(index);
             PlayerAvatar = newAvatar;
-            PlayerAvatar.CurrentAnimationType = 9;
+            PlayerAvatar.CurrentAnimationType = (int)ANIMATION_TYPE.RUN;
         }
 
         /// <summary>

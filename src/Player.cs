@@ -83,7 +83,7 @@ namespace AvatarHexStackIt
             PlayerAvatar = new Avatar(Game);
             PlayerAvatar.Initialize();
 
-            PlayerAvatar.CurrentAnimationType = 9;
+            PlayerAvatar.CurrentAnimationType = (int)ANIMATION_TYPE.RUN;
             PlayerAvatar.Rotation = 0f;            
 
             ResetPlayer(MyIndex);
@@ -141,9 +141,9 @@ namespace AvatarHexStackIt
             Position.Z += EffectiveVelocity * (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             if (EffectiveVelocity < 15)
-                PlayerAvatar.CurrentAnimationType = 8;
+                PlayerAvatar.CurrentAnimationType = (int)ANIMATION_TYPE.WALK;
             else
-                PlayerAvatar.CurrentAnimationType = 9;
+                PlayerAvatar.CurrentAnimationType = (int)ANIMATION_TYPE.RUN;
             
             PlayerAvatar.Update(gameTime);
             PlayerAvatar.TranslatePosition = Position;
