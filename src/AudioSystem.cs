@@ -89,22 +89,22 @@ namespace AvatarHexStackIt
                 SoundEffectInstance sfx = null;
                 switch (sound)
                 {
-                    case 5:
+                    case (int)SOUNDS.BANK:
                         sfx = sndBank.CreateInstance();
                         break;
-                    case 2:
+                    case (int)SOUNDS.BLUEPICKUP:
                         sfx = sndBlue.CreateInstance();
                         break;
-                    case 1:
+                    case (int)SOUNDS.GREENPICKUP:
                         sfx = sndGreen.CreateInstance();
                         break;
-                    case 4:
+                    case (int)SOUNDS.GREYPICKUP:
                         sfx = sndGrey.CreateInstance();
                         break;
-                    case 0:
+                    case (int)SOUNDS.REDPICKUP:
                         sfx = sndRed.CreateInstance();
                         break;
-                    case 3:
+                    case (int)SOUNDS.YELLOWPICKUP:
                         sfx = sndYellow.CreateInstance();
                         // Yellow plays 2.25 times louder. SoundEffectInstance.Volume must stay
                         // within 0 to 1, and 2.25 times 0.35 is still below 1.

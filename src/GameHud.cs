@@ -314,22 +314,22 @@ namespace AvatarHexStackIt
             switch(StackColour)
             {
                 
-                case(3):
+                case (int)COLOUR.BLUE:
                     {
                         StackTextColour = new Color(80, 128, 255);
                         break;
                     }
-                case (1):
+                case (int)COLOUR.GREEN:
                     {
                         StackTextColour = Color.LawnGreen;
                         break;
                     }
-                case (2):
+                case (int)COLOUR.RED:
                     {
                         StackTextColour = Color.Red;
                         break;
                     }
-                case (4):
+                case (int)COLOUR.YELLOW:
                     {
                         StackTextColour = Color.Yellow;
                         break;
@@ -374,28 +374,28 @@ namespace AvatarHexStackIt
             
              switch(col)
              {
-            case(3): 
+            case (int)COLOUR.BLUE: 
             {
                         HUDMessageCol = new Color(80, 128, 255);
                         
                 break;
             }
-            case (1): 
+            case (int)COLOUR.GREEN: 
             {
                         HUDMessageCol = Color.LawnGreen;
                         break;
             }
-            case (2): 
+            case (int)COLOUR.RED: 
             {
                         HUDMessageCol = Color.Red;
                         break;
             }
-            case (4): 
+            case (int)COLOUR.YELLOW: 
             {
                         HUDMessageCol = Color.Yellow;
                         break;
             }
-            case(5):
+            case (int)COLOUR.GREY:
             {
                 HUDMessageCol = Color.DarkGray;
                 actualCombo = 0;
@@ -466,23 +466,23 @@ namespace AvatarHexStackIt
 
             switch (col)
             {
-                case (3):
+                case (int)COLOUR.BLUE:
                     {
                         colComboMessage = new Color(80, 128, 255);
                         break;
                     }
-                case (1):
+                case (int)COLOUR.GREEN:
                     {
                         colComboMessage = Color.LawnGreen;
                         break;
                     }
-                case (2):
+                case (int)COLOUR.RED:
                     {
                         colComboMessage = Color.Red;
                         
                         break;
                     }
-                case (4):
+                case (int)COLOUR.YELLOW:
                     {
                         colComboMessage = Color.Yellow;
                        
@@ -490,7 +490,7 @@ namespace AvatarHexStackIt
                     }
                     // Grey shows a penalty of -100 instead of a count and resets the combo used
                     // for praise.
-                    case (5):
+                    case (int)COLOUR.GREY:
                         {
                             colComboMessage = Color.DarkGray;
                             actualCombo = 0;

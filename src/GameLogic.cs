@@ -99,7 +99,7 @@ namespace AvatarHexStackIt
                 // chance.
                 if (r.Next(targetred, reds + max) == targetred)
                 {
-                    return 2;
+                    return (int)COLOUR.RED;
                 }
             }
             if (greens < targetgreen)
@@ -108,7 +108,7 @@ namespace AvatarHexStackIt
                     max = 5 + targetgreen;
                 if (r.Next(targetgreen, greens + max) == targetgreen)
                 {
-                    return 1;
+                    return (int)COLOUR.GREEN;
                 }
             }
             if (blues < targetblue)
@@ -117,7 +117,7 @@ namespace AvatarHexStackIt
                     max = 5 + targetblue;
                 if (r.Next(targetblue, blues + max) == targetblue)
                 {
-                    return 3;
+                    return (int)COLOUR.BLUE;
                 }
             }
             if (yellows < targetyellow)
@@ -126,7 +126,7 @@ namespace AvatarHexStackIt
                     max = 5 + targetyellow;
                 if (r.Next(targetyellow, yellows + max) == targetyellow)
                 {
-                    return 4;
+                    return (int)COLOUR.YELLOW;
                 }
             }
             if (greys < targetgrey)
@@ -135,7 +135,7 @@ namespace AvatarHexStackIt
                     max = 5 + targetgrey;
                 if (r.Next(targetgrey, greys + max) == targetgrey)
                 {
-                    return 5;
+                    return (int)COLOUR.GREY;
                 }
             }
             return -1;
@@ -149,27 +149,27 @@ namespace AvatarHexStackIt
         {
             switch (col)
             {
-                case 2:
+                case (int)COLOUR.RED:
                     reds--;
                     if (reds < 0)
                         reds = 0;
                     break;
-                case 1:
+                case (int)COLOUR.GREEN:
                     greens--;
                     if (greens < 0)
                         greens = 0;
                     break;
-                case 3:
+                case (int)COLOUR.BLUE:
                     blues--;
                     if (blues < 0)
                         blues = 0;
                     break;
-                case 4:
+                case (int)COLOUR.YELLOW:
                     yellows--;
                     if (yellows < 0)
                         yellows = 0;
                     break;
-                case 5:
+                case (int)COLOUR.GREY:
                     greys--;
                     if (greys < 0)
                         greys = 0;

@@ -240,16 +240,16 @@ namespace AvatarHexStackIt
         {
             switch (item.ItemColour)
             {
-                case 3:
+                case (int)COLOUR.BLUE:
                     item.Draw(ItemModelHex, mworld, view, projection, be);
                     break;
-                case 1:
+                case (int)COLOUR.GREEN:
                     item.Draw(ItemModelSphere, mworld, view, projection, be);
                     break;
-                case 2:
+                case (int)COLOUR.RED:
                     item.Draw(ItemModelDiamond, mworld, view, projection, be);
                     break;
-                case 4:
+                case (int)COLOUR.YELLOW:
                     item.Draw(ItemModelTriangle, mworld, view, projection, be);
                     break;
                 default:
@@ -307,22 +307,22 @@ namespace AvatarHexStackIt
             Vector3 Position = new Vector3(XPos, 0.75f, BaseZPos);
             switch (desiredCol)
             {
-                case 3:
+                case (int)COLOUR.BLUE:
                     gameLogic.AddBlue();
                     temp.Initialize(Position);
 
                     break;
-                case 1:
+                case (int)COLOUR.GREEN:
                     gameLogic.AddGreen();
                     temp.Initialize(Position);
 
                     break;
-                case 2:
+                case (int)COLOUR.RED:
                     gameLogic.AddRed();
                     temp.Initialize(Position);
 
                     break;
-                case 4:
+                case (int)COLOUR.YELLOW:
                     gameLogic.AddYellow();
                     temp.Initialize(Position);
 
@@ -491,7 +491,7 @@ namespace AvatarHexStackIt
                 {
                     gameHUD.ShowHudMessage("BANK", MyPlayer.JustBanked);
                 }
-                myAudioSystem.PlaySound(5);
+                myAudioSystem.PlaySound((int)SOUNDS.BANK);
             }
             if (MyPlayer.MinSpeedMsg)
             {
@@ -549,7 +549,7 @@ namespace AvatarHexStackIt
                     gameHUD.ShowComboMessage(MyPlayer.StackSize, CollectibleItems[i].ItemColour);
 
                     // Grey (5) warns only on levels with ID below 3.
-                    if ((CollectibleItems[i].ItemColour == 5) && (currentLevel.ID < 3))
+                    if ((CollectibleItems[i].ItemColour == (int)COLOUR.GREY) && (currentLevel.ID < 3))
                     {
                         gameHUD.ShowHudMessage("Tip: Avoid greys!", CollectibleItems[i].ItemColour);
                     }
@@ -558,7 +558,7 @@ namespace AvatarHexStackIt
                     {
                         // A combo break tip needs an earlier stack colour (not 0) and a non-grey
                         // pickup, and is shown only on levels 0 to 2.
-                        if ((oldCol != 0) && CollectibleItems[i].ItemColour != 5 && (currentLevel.ID == 0 || currentLevel.ID == 1 || currentLevel.ID == 2))
+                        if ((oldCol != (int)COLOUR.NONE) && CollectibleItems[i].ItemColour != (int)COLOUR.GREY && (currentLevel.ID == 0 || currentLevel.ID == 1 || currentLevel.ID == 2))
                         {
                             // Broken A Combo
                             int numTips = oldStackSize;
@@ -589,20 +589,20 @@ namespace AvatarHexStackIt
                     }
                     switch (CollectibleItems[i].ItemColour)
                     {
-                        case 3:
-                            myAudioSystem.PlaySound(2);
+                        case (int)COLOUR.BLUE:
+                            myAudioSystem.PlaySound((int)SOUNDS.BLUEPICKUP);
                             break;
-                        case 1:
-                            myAudioSystem.PlaySound(1);
+                        case (int)COLOUR.GREEN:
+                            myAudioSystem.PlaySound((int)SOUNDS.GREENPICKUP);
                             break;
-                        case 2:
-                            myAudioSystem.PlaySound(0);
+                        case (int)COLOUR.RED:
+                            myAudioSystem.PlaySound((int)SOUNDS.REDPICKUP);
                             break;
-                        case 5:
-                            myAudioSystem.PlaySound(4);
+                        case (int)COLOUR.GREY:
+                            myAudioSystem.PlaySound((int)SOUNDS.GREYPICKUP);
                             break;
-                        case 4:
-                            myAudioSystem.PlaySound(3);
+                        case (int)COLOUR.YELLOW:
+                            myAudioSystem.PlaySound((int)SOUNDS.YELLOWPICKUP);
                             break;
                         default:
                             break;

@@ -40,7 +40,7 @@ namespace AvatarHexStackIt
         public int StackPoints = 0;
 
         //The colour of the current stack
-        public int StackColour = 0;  
+        public int StackColour = (int)COLOUR.NONE;  
 
         //The total combined score for the player
         public int Points = 0;
@@ -97,7 +97,7 @@ namespace AvatarHexStackIt
         {
             StackSize = 0;
             StackPoints = 0;
-            StackColour = 0;
+            StackColour = (int)COLOUR.NONE;
 
             Points = 0;
 
@@ -198,7 +198,7 @@ namespace AvatarHexStackIt
             //Nothing to bank, exit
             if (StackPoints <= 0)
             {
-                StackColour = 0;
+                StackColour = (int)COLOUR.NONE;
                             
                 return false; // No items in stack
             }
@@ -211,7 +211,7 @@ namespace AvatarHexStackIt
             // Everything is cleared after adding to Points, so a second bank returns false.
             StackPoints = 0;
             StackSize = 0;
-            StackColour = 0;
+            StackColour = (int)COLOUR.NONE;
 
             return true;
         }
@@ -244,7 +244,7 @@ namespace AvatarHexStackIt
         public void CollectItem(int Col, GameTime gameTime)
         {
             //Handle Grey Items
-            if(Col == 5)
+            if(Col == (int)COLOUR.GREY)
             {
                 CrowdRating -= 0.5f;
                 if (CrowdRating < -1) CrowdRating = -1;
@@ -256,7 +256,7 @@ namespace AvatarHexStackIt
                 if (Points < 0)
                     Points = 0;
 
-                StackColour = 0;
+                StackColour = (int)COLOUR.NONE;
 
                 SetVibrate(gameTime, 0.8f, 0.4);
 
@@ -267,7 +267,7 @@ namespace AvatarHexStackIt
             if (Col != StackColour)
             {
                 // Starting over => malus
-                if (StackColour != 0)
+                if (StackColour != (int)COLOUR.NONE)
                 {
                     CrowdRating -= 0.225f;
                     if (CrowdRating < -1) CrowdRating = -1;
