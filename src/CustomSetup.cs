@@ -325,19 +325,19 @@ namespace AvatarHexStackIt
             // SelectLeft and SelectRight.
             switch (CurrentDifficulty)
             {
-                case 1:
+                case (int)DIFFICULTY.JOG:
                     current_difficulty = "Easy";
                     break;
-                case 2:
+                case (int)DIFFICULTY.RUN:
                     current_difficulty = "Medium";
                     break;
-                case 3:
+                case (int)DIFFICULTY.SPRINT:
                     current_difficulty = "Hard";
                     break;
-                case 0:
+                case (int)DIFFICULTY.STROLL:
                     current_difficulty = "Relaxing";
                     break;
-                case 4:
+                case (int)DIFFICULTY.INTENSE:
                     current_difficulty = "Intense";
                     break;
             }

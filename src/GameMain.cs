@@ -2305,34 +2305,34 @@ namespace AvatarHexStackIt
 
                 switch (RandomSong.Next(1, 11))
                 {
-                    case 2:
+                    case (int)SONG.CHILL:
                         msMain = msChill;
                         break;
-                    case 9:
+                    case (int)SONG.SYNTH5:
                         msMain = msSynth;
                         break;
-                    case 5:
+                    case (int)SONG.GEETBEAT:
                         msMain = msGeetBeat;
                         break;
-                    case 1:
+                    case (int)SONG.BLAZEON:
                         msMain = msBlazeOn;
                         break;
-                    case 3:
+                    case (int)SONG.CHIPPER:
                         msMain = msChipper;
                         break;
-                    case 10:
+                    case (int)SONG.SYNTHELATE:
                         msMain = msSynthelate;
                         break;
-                    case 6:
+                    case (int)SONG.LUNARCAP:
                         msMain = msLunarCap;
                         break;
-                    case 8:
+                    case (int)SONG.SPORTSSHOP:
                         msMain = msSportsShop;
                         break;
-                    case 7:
+                    case (int)SONG.ORANGERAZOR:
                         msMain = msOrangeRazor;
                         break;
-                    case 4:
+                    case (int)SONG.DIRTYBLONDE:
                         msMain = msDirtyBlonde;
                         break;
                 }
@@ -2357,34 +2357,34 @@ namespace AvatarHexStackIt
                     MediaPlayer.Stop();
                     switch (TrackID)
                     {
-                        case 2:
+                        case (int)SONG.CHILL:
                             MediaPlayer.Play(msChill);
                             break;
-                        case 9:
+                        case (int)SONG.SYNTH5:
                             MediaPlayer.Play(msSynth);
                             break;
-                        case 5:
+                        case (int)SONG.GEETBEAT:
                             MediaPlayer.Play(msGeetBeat);
                             break;
-                        case 1:
+                        case (int)SONG.BLAZEON:
                             MediaPlayer.Play(msBlazeOn);
                             break;
-                        case 3:
+                        case (int)SONG.CHIPPER:
                             MediaPlayer.Play(msChipper);
                             break;
-                        case 10:
+                        case (int)SONG.SYNTHELATE:
                             MediaPlayer.Play(msSynthelate);
                             break;
-                        case 6:
+                        case (int)SONG.LUNARCAP:
                             MediaPlayer.Play(msLunarCap);
                             break;
-                        case 7:
+                        case (int)SONG.ORANGERAZOR:
                             MediaPlayer.Play(msOrangeRazor);
                             break;
-                        case 8:
+                        case (int)SONG.SPORTSSHOP:
                             MediaPlayer.Play(msSportsShop);
                             break;
-                        case 4:
+                        case (int)SONG.DIRTYBLONDE:
                             MediaPlayer.Play(msDirtyBlonde);
                             break;
                     }

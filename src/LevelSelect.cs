@@ -320,16 +320,16 @@ namespace AvatarHexStackIt
             string song = "Unknown";
             switch (Levels[selectedLevel].LevelSong)
             {
-                case 2: song = "Chill"; break;
-                case 9: song = "Synth5"; break;
-                case 5: song = "GeetBeat"; break;
-                case 1: song = "Blaze On"; break;
-                case 3: song = "Chipper Lad"; break;
-                case 10: song = "Synthelate"; break;
-                case 6: song = "Lunar Cap"; break;
-                case 7: song = "Orange Razor"; break;
-                case 8: song = "Sports Shop"; break;
-                case 4: song = "Dirty Blonde"; break;
+                case (int)SONG.CHILL: song = "Chill"; break;
+                case (int)SONG.SYNTH5: song = "Synth5"; break;
+                case (int)SONG.GEETBEAT: song = "GeetBeat"; break;
+                case (int)SONG.BLAZEON: song = "Blaze On"; break;
+                case (int)SONG.CHIPPER: song = "Chipper Lad"; break;
+                case (int)SONG.SYNTHELATE: song = "Synthelate"; break;
+                case (int)SONG.LUNARCAP: song = "Lunar Cap"; break;
+                case (int)SONG.ORANGERAZOR: song = "Orange Razor"; break;
+                case (int)SONG.SPORTSSHOP: song = "Sports Shop"; break;
+                case (int)SONG.DIRTYBLONDE: song = "Dirty Blonde"; break;
 
             }
 
@@ -337,21 +337,21 @@ namespace AvatarHexStackIt
             string dif = "Unknown";
             switch (Levels[selectedLevel].Difficulty)
             {
-                case 1: dif = "Jog"; break;
-                case 2: dif = "Run"; break;
-                case 3: dif = "Sprint"; break;
-                case 0: dif = "Stroll"; break;
-                case 4: dif = "Intense"; break;
+                case (int)DIFFICULTY.JOG: dif = "Jog"; break;
+                case (int)DIFFICULTY.RUN: dif = "Run"; break;
+                case (int)DIFFICULTY.SPRINT: dif = "Sprint"; break;
+                case (int)DIFFICULTY.STROLL: dif = "Stroll"; break;
+                case (int)DIFFICULTY.INTENSE: dif = "Intense"; break;
             }
 
             string filter = "All";
             switch (DifficultyFilter)
             {
-                case 1: filter = "Jog"; break;
-                case 2: filter = "Run"; break;
-                case 3: filter = "Sprint"; break;
-                case 0: filter = "Stroll"; break;
-                case 4: filter = "Intense"; break;
+                case (int)DIFFICULTY.JOG: filter = "Jog"; break;
+                case (int)DIFFICULTY.RUN: filter = "Run"; break;
+                case (int)DIFFICULTY.SPRINT: filter = "Sprint"; break;
+                case (int)DIFFICULTY.STROLL: filter = "Stroll"; break;
+                case (int)DIFFICULTY.INTENSE: filter = "Intense"; break;
             }
 
             // Vertical offsets centre each button icon on the text line drawn at the same y.
