@@ -124,7 +124,7 @@ namespace AvatarHexStackIt
             effect = new BasicEffect(Game.GraphicsDevice);
             // Near and far planes differ from the shared projection; fog from 65 to 100 fades
             // items out before this 100 far plane clips them.
-            effect.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, Game.GraphicsDevice.Viewport.AspectRatio, 1f, 100f); ;
+            effect.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, Game.GraphicsDevice.Viewport.AspectRatio, 1f, 100f);
             effect.View = view;
             effect.EnableDefaultLighting();
             effect.DirectionalLight0.Enabled = false;
@@ -151,7 +151,7 @@ namespace AvatarHexStackIt
                 GameGround.Add(newgp);
             }
             GroundEffect = new BasicEffect(Game.GraphicsDevice);
-            GroundEffect.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, Game.GraphicsDevice.Viewport.AspectRatio, 1f, 105f); ;
+            GroundEffect.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, Game.GraphicsDevice.Viewport.AspectRatio, 1f, 105f);
             GroundEffect.View = view;
             GroundEffect.EnableDefaultLighting();
             GroundEffect.DirectionalLight0.Enabled = false;
@@ -444,7 +444,7 @@ namespace AvatarHexStackIt
             int i = 0;
             // Stack size is captured before the player update so the tip logic below sees the size
             // that was just banked.
-            int oldStackSize = MyPlayer.StackSize; ;
+            int oldStackSize = MyPlayer.StackSize;
 
             MyPlayer.Update(gameTime, currentLevel.Stages[currentStage].SpeedModifier);
             // Crowd rating drifts down by 0.001 per second but stops once it reaches -0.25.
@@ -897,7 +897,7 @@ namespace AvatarHexStackIt
                 float temp2 = avg - 0.3f;
                 if (temp2 < -0.05f)
                     temp2 = -0.05f;
-                temp2 *= 17 * 1;
+                temp2 *= 17;
                 if (temp2 < -0.3f)
                     temp2 = -0.3f;
                 if (temp2 > 1.6f)

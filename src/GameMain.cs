@@ -1926,17 +1926,15 @@ namespace AvatarHexStackIt
         private void StartLevelSelect()
         {
             List<Level> Temp = new List<Level>();
-            foreach (Level TempSelect in GameLevels)
+            foreach (Level TempLevel in GameLevels)
             {
-                Level TempLevel = TempSelect;
                 if (!TempLevel.Locked)
                 {
                     Temp.Add(TempLevel);
                 }
             }
-            foreach (Level TempSelect in GameLevels)
+            foreach (Level TempLevel in GameLevels)
             {
-                Level TempLevel = TempSelect;
                 if (TempLevel.Locked)
                 {
                     Temp.Add(TempLevel);
@@ -1966,20 +1964,18 @@ namespace AvatarHexStackIt
                                         // Simple. Let's check we're not in the thread!
 
             List<Tournament> Temp = new List<Tournament>();
-            foreach (Tournament TempSelect in Tournaments)
+            foreach (Tournament TempTournament in Tournaments)
             {
-                Tournament TempLevel = TempSelect;
-                if (!TempLevel.Locked)
+                if (!TempTournament.Locked)
                 {
-                    Temp.Add(TempLevel);
+                    Temp.Add(TempTournament);
                 }
             }
-            foreach (Tournament TempSelect in Tournaments)
+            foreach (Tournament TempTournament in Tournaments)
             {
-                Tournament TempLevel = TempSelect;
-                if (TempLevel.Locked)
+                if (TempTournament.Locked)
                 {
-                    Temp.Add(TempLevel);
+                    Temp.Add(TempTournament);
                 }
             }
             TournamentSelectMenu.SetupMenu(Temp, MyPlayerIndex, userMoney);

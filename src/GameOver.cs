@@ -67,14 +67,14 @@ namespace AvatarHexStackIt
                 if (padState.ThumbSticks.Left.Y > 0.3)
                 {
                     prevPadTime = gameTime.TotalGameTime;
-                    selected = --selected;
+                    selected--;
                     if (selected < 0)
                         selected = 2;
                 }
                 if (padState.ThumbSticks.Left.Y < -0.3)
                 {
                     prevPadTime = gameTime.TotalGameTime;
-                    selected = ++selected;
+                    selected++;
                     if (selected >= 3)
                         selected = 0;
                 }
@@ -83,7 +83,7 @@ namespace AvatarHexStackIt
                     (padState.DPad.Up == ButtonState.Released))
             {
                 prevPadTime = gameTime.TotalGameTime;
-                selected = --selected;
+                selected--;
                 if (selected < 0)
                     selected = 2;
             }
@@ -91,7 +91,7 @@ namespace AvatarHexStackIt
                     (padState.DPad.Down == ButtonState.Released))
             {
                 prevPadTime = gameTime.TotalGameTime;
-                selected = ++selected;
+                selected++;
                 if (selected >= 3)
                     selected = 0;
             }

@@ -161,8 +161,7 @@ namespace AvatarHexStackIt
 
         public List<HighScoreItem> SortHighScores()
         {
-            List<HighScoreItem> currentScore = new List<HighScoreItem>();
-            currentScore = Highscores;
+            List<HighScoreItem> currentScore = Highscores;
             // A sorted copy: the table keeps its order, as positions are level or player numbers.
             currentScore = currentScore.OrderBy(HighScoreItem => HighScoreItem.PlayerScore).ToList();
             
